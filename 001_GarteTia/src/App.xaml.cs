@@ -46,6 +46,7 @@ namespace GarteTia
             // Any non-empty "UserData" preference counts as signed in.
             if (!string.IsNullOrEmpty(Preferences.Get("UserData", "")))
             {
+                Token = JsonConvert.DeserializeObject<UserProfileModel>(Preferences.Get("LoginUserInfo", ""))?.Token ?? string.Empty;
                 MainPage = new NavigationPage(new DashboardPage());
             }
             else

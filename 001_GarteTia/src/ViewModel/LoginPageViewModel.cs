@@ -550,10 +550,11 @@ namespace GarteTia.ViewModel
                             ReferralCode = response.Data.ReferalCode,
                             PhoneNumber = response.Data.PhoneNumber,
                             Name = response.Data.FullName,
-                            Picture = "http://api.app-backend.example/Image/Files/" + response.Data.UserImage
+                            Picture = Constants.BaseUrl + "Image/Files/" + response.Data.UserImage
                         };
                         Preferences.Set("LoginUserInfo", JsonConvert.SerializeObject(profile));
                         Preferences.Set("UserData", json);
+                        App.Token = profile.Token;
                         App.Current.MainPage = new NavigationPage(new DashboardPage());
                     }
                     else
@@ -605,6 +606,7 @@ namespace GarteTia.ViewModel
                             };
                             Preferences.Set("LoginUserInfo", JsonConvert.SerializeObject(profile));
                             Preferences.Set("UserData", json);
+                            App.Token = profile.Token;
                             App.Current.MainPage = new NavigationPage(new DashboardPage());
                         }
                         else

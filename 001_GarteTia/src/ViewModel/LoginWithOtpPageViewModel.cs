@@ -64,7 +64,7 @@ namespace GarteTia.ViewModel
         {
             IsPhoneNoValid = false;
             IsOtpViewVisible = false;
-            Utilities.Subscribe<string>(this, Events.SmsRecieved, (code) =>
+            Utilities.Subscribe<string>(this, Events.OnReceiveOTP, (code) =>
             {
                 OtpCode = code;
             });

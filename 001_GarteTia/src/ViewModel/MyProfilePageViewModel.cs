@@ -12,6 +12,7 @@ using Newtonsoft.Json;
 using Rg.Plugins.Popup.Extensions;
 using Rg.Plugins.Popup.Services;
 using GarteTia.ConstantHelper;
+using GarteTia.Helper;
 using GarteTia.Model;
 using GarteTia.Resources;
 using GarteTia.Services.ApiService;
@@ -187,13 +188,13 @@ namespace GarteTia.ViewModel
             var data = new UpdateRequestModel();
             data.EmailAddress = UserEmail;
             data.PhoneNumber = UserContactNumber;
-            // A missing or default avatar is sent as the Base64 of an image downloaded from a
-            // fixed URL. The server therefore always gets image data rather than the local file
+            // A missing or default avatar is sent as the Base64 of the image downloaded from
+            // Constants.DefaultAvatarUrl. The server therefore always gets image data rather than the local file
             // name.
             if (ImageSourc.IsEmpty || PhotoPath == "avatar.png")
             {
                 StringBuilder strBase64 = new StringBuilder();
-                byte[] resultDetailBytes = GetImage("https://www.linkpicture.com/q/avatar_7.png");
+                byte[] resultDetailBytes = GetImage(Constants.DefaultAvatarUrl);
                 // GetImage returns null on any failure, and reading .Length then throws.
                 // UpdateProfile catches that, so no request is sent.
                 strBase64.Append(Convert.ToBase64String(resultDetailBytes, 0, resultDetailBytes.Length));

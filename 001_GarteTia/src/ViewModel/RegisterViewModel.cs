@@ -5,7 +5,6 @@ using Rg.Plugins.Popup.Extensions;
 using GarteTia.Helper;
 using GarteTia.Model;
 using GarteTia.Services.ApiService;
-using GarteTia.ViewModel.BaseViewModel;
 using GarteTia.Views;
 using GarteTia.Views.Popup;
 using Xamarin.Essentials;
@@ -19,7 +18,7 @@ using System.Windows.Input;
 
 namespace GarteTia.ViewModel
 {
-    public class RegisterViewModel : BaseViewModel.BaseViewModel
+    public class RegisterViewModel : BaseViewModel
     {
 
         #region Private members that Help to Bind Properties

@@ -1,6 +1,4 @@
-using GarteTia.Utils;
 using GarteTia.ViewModel;
-using GarteTia.ViewModel.Shimmer;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -45,7 +45,7 @@ namespace GarteTia.Views.DetailPages
             TaskItem taskItem = e.Item as TaskItem;
             
 
-            await Navigation.PushAsync(new TaskDetailPage(taskItem.Id));
+            await Navigation.PushAsync(new TaskDetailPage(taskItem.Id, 0));
             await System.Threading.Tasks.Task.Delay(500);
             isTapped = false;
         }

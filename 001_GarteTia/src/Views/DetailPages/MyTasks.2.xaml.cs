@@ -2,10 +2,6 @@ using System;
 using GarteTia;
 using System.Threading.Tasks;
 using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
-using Plugin.Permissions.Abstractions;
-using GarteTia.API;
-using GarteTia.Models;
 using Xamarin.Essentials;
 using GarteTia.CustomControl;
 using GarteTia.Resources;
@@ -16,13 +12,12 @@ using XF.Material.Forms.UI;
 
 namespace GarteTia.Views.DetailPages
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class MyTasks : ContentPage
     {
-        public MyTasks()
-        {
-            InitializeComponent();
-        }
+        private DatePicker Startdatepicker;
+        private DatePicker Enddatepicker;
+        private MaterialMenuButton menubtn;
+        private ListView tasklist;
 
         /// <summary>
         /// Builds the page in code; the transparent overlays catch taps before the date pickers,

@@ -1,6 +1,5 @@
 using Newtonsoft.Json.Linq;
 using GarteTia;
-using GarteTia.Helpers.Utils;
 using GarteTia.Model;
 using GarteTia.ViewModel;
 using GarteTia.Views;

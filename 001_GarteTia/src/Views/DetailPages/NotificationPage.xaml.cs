@@ -1,4 +1,3 @@
-using GarteTia.DependencyInterfaces;
 using GarteTia.ViewModel;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

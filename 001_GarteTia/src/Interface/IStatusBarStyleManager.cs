@@ -1,0 +1,7 @@
+namespace GarteTia.Interface
+{
+    public interface IStatusBarStyleManager
+    {
+        void SetColoredStatusBar(string hexColor);
+    }
+}

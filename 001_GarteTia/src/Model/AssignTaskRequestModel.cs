@@ -1,0 +1,7 @@
+namespace GarteTia.Model
+{
+    public class AssignTaskRequestModel
+    {
+        public long TaskId { get; set; }
+    }
+}

@@ -1,0 +1,10 @@
+using Newtonsoft.Json;
+
+namespace GarteTia.Model
+{
+    public class FacebookPictureData
+    {
+        [JsonProperty("url")]
+        public string Url { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace GarteTia.Model
+{
+    public class ForgotPasswordRequestModel
+    {
+        public string EmailAddress { get; set; }
+    }
+}

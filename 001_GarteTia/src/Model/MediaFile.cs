@@ -1,0 +1,8 @@
+namespace GarteTia.Model
+{
+    public class MediaFile
+    {
+        public string Path { get; set; }
+        public string PreviewPath { get; set; }
+    }
+}

@@ -1,0 +1,40 @@
+// Stand-in for Android.Media.ExifInterface: reads a JPEG's EXIF orientation through SkiaSharp's codec.
+using System.IO;
+using SkiaSharp;
+
+namespace Android.Media
+{
+    public class ExifInterface : Java.Lang.Object
+    {
+        public const string TagOrientation = "Orientation";
+
+        private readonly int? orientation;
+
+        public ExifInterface(string filename)
+        {
+            using (var stream = File.OpenRead(filename))
+            using (var codec = SKCodec.Create(stream))
+            {
+                orientation = codec == null ? (int?)null : (int)codec.EncodedOrigin;
+            }
+        }
+
+        public int GetAttributeInt(string tag, int defaultValue)
+        {
+            return tag == TagOrientation && orientation.HasValue ? orientation.Value : defaultValue;
+        }
+    }
+
+    public enum Orientation
+    {
+        Undefined = 0,
+        Normal = 1,
+        FlipHorizontal = 2,
+        Rotate180 = 3,
+        FlipVertical = 4,
+        Transpose = 5,
+        Rotate90 = 6,
+        Transverse = 7,
+        Rotate270 = 8
+    }
+}

@@ -1,0 +1,22 @@
+// Stand-in for Rg.Plugins.Popup's navigation extensions: Navigation.PushPopupAsync/PopPopupAsync on the popup stack.
+using System.Threading.Tasks;
+using Rg.Plugins.Popup.Pages;
+using Rg.Plugins.Popup.Services;
+using Xamarin.Forms;
+
+namespace Rg.Plugins.Popup.Extensions
+{
+    public static class NavigationExtension
+    {
+        public static Task PushPopupAsync(this INavigation sender, PopupPage page, bool animate = true)
+        {
+            return PopupNavigation.Instance.PushAsync(page, animate);
+        }
+
+        public static Task PopPopupAsync(this INavigation sender, bool animate = true)
+        {
+            return PopupNavigation.Instance.PopAsync(animate);
+        }
+    }
+}
+

@@ -1,0 +1,91 @@
+// Stand-in for Rg.Plugins.Popup's PopupNavigation: the popup stack shown above the application's pages.
+using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using Rg.Plugins.Popup.Pages;
+using Xamarin.Forms;
+
+namespace Rg.Plugins.Popup.Contracts
+{
+    public interface IPopupNavigation
+    {
+        IReadOnlyList<PopupPage> PopupStack { get; }
+
+        Task PushAsync(PopupPage page, bool animate = true);
+
+        Task PopAsync(bool animate = true);
+
+        Task PopAllAsync(bool animate = true);
+    }
+}
+
+namespace Rg.Plugins.Popup.Services
+{
+    using Rg.Plugins.Popup.Contracts;
+
+    public static class PopupNavigation
+    {
+        public static IPopupNavigation Instance => Stack;
+
+        internal static readonly PopupStackNavigation Stack = new PopupStackNavigation();
+    }
+
+    internal class PopupStackNavigation : IPopupNavigation
+    {
+        private readonly List<PopupPage> _stack = new List<PopupPage>();
+
+        public IReadOnlyList<PopupPage> PopupStack => _stack.AsReadOnly();
+
+        public Task PushAsync(PopupPage page, bool animate = true)
+        {
+            if (page == null)
+            {
+                throw new ArgumentNullException(nameof(page));
+            }
+            if (_stack.Contains(page))
+            {
+                throw new InvalidOperationException("The page has been pushed already. Pop or remove the page before to push it again");
+            }
+            _stack.Add(page);
+            // A popup has no parent page: hang it on the application so its resources and styles reach it.
+            page.Parent = Application.Current;
+            page.IsPlatformEnabled = true;
+            page.SendAppearing();
+            return Task.CompletedTask;
+        }
+
+        public Task PopAsync(bool animate = true)
+        {
+            if (_stack.Count == 0)
+            {
+                throw new IndexOutOfRangeException("No Page in PopupStack");
+            }
+            Remove(_stack[_stack.Count - 1]);
+            return Task.CompletedTask;
+        }
+
+        public Task PopAllAsync(bool animate = true)
+        {
+            if (_stack.Count == 0)
+            {
+                throw new IndexOutOfRangeException("No Page in PopupStack");
+            }
+            while (_stack.Count > 0)
+            {
+                Remove(_stack[_stack.Count - 1]);
+            }
+            return Task.CompletedTask;
+        }
+
+        internal bool Remove(PopupPage page)
+        {
+            if (!_stack.Remove(page))
+            {
+                return false;
+            }
+            page.SendDisappearing();
+            page.Parent = null;
+            return true;
+        }
+    }
+}

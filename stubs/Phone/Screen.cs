@@ -110,6 +110,12 @@ namespace GarteTia.Phone
             Tap(Visible().First(e => TextOf(e) == text || (e as Image)?.Source is FileImageSource file && file.File == text));
         }
 
+        public static void Press(string imageFile)
+        {
+            var button = Visible().OfType<ImageButton>().FirstOrDefault(b => b.Source is FileImageSource file && file.File == imageFile);
+            (button ?? throw new InvalidOperationException($"No button '{imageFile}' on {Describe()}")).SendClicked();
+        }
+
         public static void Tap(Element element)
         {
             for (var e = element; e != null; e = e.Parent)

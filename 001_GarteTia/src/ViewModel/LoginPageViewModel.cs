@@ -452,6 +452,7 @@ namespace GarteTia.ViewModel
                             {
                                 Id = facebookProfile.Id,
                                 Name = facebookProfile.FirstName + " " + facebookProfile.LastName,
+                                Email = facebookProfile.Email,
                             };
                             Preferences.Set("FirstName", facebookProfile.FirstName);
                             if (!string.IsNullOrEmpty(authData.Email))

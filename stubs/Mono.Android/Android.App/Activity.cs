@@ -16,6 +16,12 @@ namespace Android.App
         {
         }
 
+        // Nothing handled the back key: the activity closes and the phone shows what was under it.
+        public virtual void OnBackPressed()
+        {
+            Console.WriteLine("[back] " + GetType().Name + " closes");
+        }
+
         public virtual void StartActivityForResult(Intent intent, int requestCode)
         {
             var resultCode = Phone.Answer(intent, out var data);

@@ -16,12 +16,22 @@ namespace Android.App
         public static List<string> Dialogs = new List<string>();
         public static List<string> PickedFiles = new List<string>();
 
+        private static Activity shown;
+
         public static TActivity Launch<TActivity>() where TActivity : Activity, new()
         {
             var activity = new TActivity();
             activity.PerformCreate(null);
             activity.PerformStart();
+            shown = activity;
             return activity;
+        }
+
+        // The person presses the back key: the shown activity gets it.
+        public static void Back()
+        {
+            Console.WriteLine("[back]");
+            shown?.OnBackPressed();
         }
 
         public static bool ReceiveSms(string text)

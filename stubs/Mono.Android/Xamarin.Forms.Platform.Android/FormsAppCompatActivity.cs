@@ -16,6 +16,15 @@ namespace Xamarin.Forms.Platform.Android
             platform = new Platform(this, application);
         }
 
+        // The back key goes to the application's pages first; only when none handles it does the activity close.
+        public override void OnBackPressed()
+        {
+            if (platform == null || !platform.SendBackButtonPressed())
+            {
+                base.OnBackPressed();
+            }
+        }
+
         internal override void PerformStart()
         {
             application?.SendStart();

@@ -45,6 +45,11 @@ namespace Xamarin.Forms.Platform.Android
             Refresh();
         }
 
+        internal bool SendBackButtonPressed()
+        {
+            return application.MainPage?.SendBackButtonPressed() ?? false;
+        }
+
         private void Refresh()
         {
             if (!started)

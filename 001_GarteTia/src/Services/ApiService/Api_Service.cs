@@ -24,9 +24,8 @@ namespace GarteTia.Services.ApiService
 
         #region Methods
         /// <summary>
-        /// Calls the backend at Constants.BaseUrl + url. The bearer token goes with every call made
-        /// while signed in (App.Token set). Never throws: a failed call comes back with Success
-        /// false and Error set.
+        /// Calls the backend at Constants.BaseUrl + url, with the bearer App.Token when isAuthorized
+        /// and signed in. Never throws: a failed call comes back with Success false and Error set.
         /// </summary>
         public static async Task<ApiResponse> CallApi(HttpMethod method, string url, string json = null, bool isAuthorized = false)
         {
@@ -35,7 +34,7 @@ namespace GarteTia.Services.ApiService
             {
                 using (var request = new HttpRequestMessage(method, new Uri(new Uri(Constants.BaseUrl), url)))
                 {
-                    if (!string.IsNullOrEmpty(App.Token))
+                    if (isAuthorized && !string.IsNullOrEmpty(App.Token))
                     {
                         request.Headers.Authorization = new AuthenticationHeaderValue("Bearer", App.Token);
                     }

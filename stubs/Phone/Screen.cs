@@ -6,19 +6,17 @@ using System.Linq;
 using Rg.Plugins.Popup.Services;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
+using static Android.App.Phone;
 
 namespace GarteTia.Phone
 {
     public static class Screen
     {
-        public static Page Top
+        public static Page Top => OnMainThread(() =>
         {
-            get
-            {
-                var popups = PopupNavigation.Instance.PopupStack;
-                return popups.Count > 0 ? popups[popups.Count - 1] : Shown(Application.Current?.MainPage);
-            }
-        }
+            var popups = PopupNavigation.Instance.PopupStack;
+            return popups.Count > 0 ? popups[popups.Count - 1] : Shown(Application.Current?.MainPage);
+        });
 
         static Page Shown(Page page)
         {
@@ -33,9 +31,13 @@ namespace GarteTia.Phone
             }
         }
 
-        public static IEnumerable<Element> Visible(Element root = null)
+        public static List<Element> Visible(Element root = null)
         {
-            root = root ?? Top;
+            return OnMainThread(() => Walk(root ?? Top).ToList());
+        }
+
+        static IEnumerable<Element> Walk(Element root)
+        {
             if (root == null || (root is VisualElement visual && !visual.IsVisible))
             {
                 yield break;
@@ -55,7 +57,7 @@ namespace GarteTia.Phone
             }
             foreach (var child in children)
             {
-                foreach (var element in Visible(child))
+                foreach (var element in Walk(child))
                 {
                     yield return element;
                 }
@@ -83,13 +85,12 @@ namespace GarteTia.Phone
 
         public static List<string> Texts(Element root = null)
         {
-            return Visible(root).Select(TextOf).Where(t => !string.IsNullOrWhiteSpace(t)).ToList();
+            return OnMainThread(() => Visible(root).Select(TextOf).Where(t => !string.IsNullOrWhiteSpace(t)).ToList());
         }
 
         public static string Describe()
         {
-            var page = Top;
-            return page == null ? "(nothing shown)" : $"[{page.GetType().Name}] " + string.Join(" | ", Texts(page));
+            return OnMainThread(() => Top == null ? "(nothing shown)" : $"[{Top.GetType().Name}] " + string.Join(" | ", Texts(Top)));
         }
 
         public static T Find<T>(string text = null, Element root = null) where T : Element
@@ -102,7 +103,7 @@ namespace GarteTia.Phone
         public static void Type(string placeholder, string text)
         {
             var entry = Visible().OfType<InputView>().First(e => (e as Entry)?.Placeholder == placeholder || (e as Editor)?.Placeholder == placeholder);
-            entry.Text = text;
+            OnMainThread(() => entry.Text = text);
         }
 
         public static void Tap(string text)
@@ -113,10 +114,15 @@ namespace GarteTia.Phone
         public static void Press(string imageFile)
         {
             var button = Visible().OfType<ImageButton>().FirstOrDefault(b => b.Source is FileImageSource file && file.File == imageFile);
-            (button ?? throw new InvalidOperationException($"No button '{imageFile}' on {Describe()}")).SendClicked();
+            OnMainThread((button ?? throw new InvalidOperationException($"No button '{imageFile}' on {Describe()}")).SendClicked);
         }
 
         public static void Tap(Element element)
+        {
+            OnMainThread(() => Touch(element));
+        }
+
+        static void Touch(Element element)
         {
             for (var e = element; e != null; e = e.Parent)
             {

@@ -103,7 +103,7 @@ namespace GarteTia.Tests
             SignedIn();
             var before = Dashboard;
 
-            Com.OneSignal.Phone.OpenNotification(title);
+            OnPhone(() => Com.OneSignal.Phone.OpenNotification(title));
 
             Assert.NotSame(before, Dashboard);
             Assert.IsType(page, Top);
@@ -276,7 +276,7 @@ namespace GarteTia.Tests
             Assert.StartsWith("Task approved ", rows[2]);
 
             Store.FindByEmail(DemoEmail).Notifications.Clear();
-            Screen.Find<ListView>().RefreshCommand.Execute(null);
+            OnPhone(() => Screen.Find<ListView>().RefreshCommand.Execute(null));
 
             ShowsText("No Data");
             Assert.Empty(((ITemplatedItemsView<Cell>)Screen.Find<ListView>()).TemplatedItems);

@@ -34,10 +34,13 @@ namespace GarteTia.Tests
             Environment.SetEnvironmentVariable("GARTETIA_API", url);
             Environment.SetEnvironmentVariable("GARTETIA_AVATAR", url + "avatar.png");
             Xamarin.Essentials.Phone.PreferencesFile = Path.Combine(Path.GetTempPath(), "gartetia-tests", Guid.NewGuid() + ".json");
-            while (PopupNavigation.Instance.PopupStack.Count > 0)
+            OnPhone(() =>
             {
-                PopupNavigation.Instance.PopAsync().Wait();
-            }
+                while (PopupNavigation.Instance.PopupStack.Count > 0)
+                {
+                    PopupNavigation.Instance.PopAsync();
+                }
+            });
             Android.App.Phone.DialogAnswers.Clear();
             Android.App.Phone.Dialogs.Clear();
             Android.App.Phone.PickedFiles.Clear();
@@ -56,10 +59,15 @@ namespace GarteTia.Tests
             Android.App.Phone.Launch<MainActivity>();
         }
 
+        protected static void OnPhone(Action work)
+        {
+            Android.App.Phone.OnMainThread(work);
+        }
+
         protected static void Until(Func<bool> condition, string what = null)
         {
             var clock = Stopwatch.StartNew();
-            while (!condition())
+            while (!Android.App.Phone.OnMainThread(condition))
             {
                 if (clock.Elapsed > TimeSpan.FromSeconds(15))
                 {
@@ -96,8 +104,10 @@ namespace GarteTia.Tests
 
         public void Dispose()
         {
+            Thread.Sleep(100);
             Backend.StopAsync().Wait();
             Backend.DisposeAsync().AsTask().Wait();
+            OnPhone(() => { });
         }
     }
 }

@@ -38,7 +38,7 @@ namespace GarteTia.Tests
             Assert.Contains(first.TaskName, row);
             Assert.Contains("Expiring On " + first.DueDate.ToString("D"), row);
 
-            list.SendCellAppearing(Row(list, 9));
+            OnPhone(() => list.SendCellAppearing(Row(list, 9)));
             Until(() => Items<TaskItem>(list).Count == 13, "the second page of tasks");
             Assert.False(((IInfiniteScrollLoader)list.ItemsSource).CanLoadMore);
 
@@ -56,7 +56,7 @@ namespace GarteTia.Tests
             Until(() => Items<TaskItem>(list).Count == 10, "the tasks");
 
             Store.Tasks.RemoveAll(t => t.Id > 105);
-            list.RefreshCommand.Execute(null);
+            OnPhone(() => list.RefreshCommand.Execute(null));
 
             ShowsText("No task found");
             Assert.Empty(Items<TaskItem>(list));
@@ -162,7 +162,7 @@ namespace GarteTia.Tests
         {
             var list = OpenMyTasks();
 
-            Screen.Find<MaterialMenuButton>().SelectChoice(choice);
+            OnPhone(() => Screen.Find<MaterialMenuButton>().SelectChoice(choice));
 
             Until(() => Items<MyTask>(list).Select(t => t.Id).SequenceEqual(taskIds), string.Join(",", taskIds));
         }
@@ -177,9 +177,9 @@ namespace GarteTia.Tests
             }
             var list = OpenMyTasks(10);
 
-            list.SendCellAppearing(Row(list, 9));
+            OnPhone(() => list.SendCellAppearing(Row(list, 9)));
             Until(() => Items<MyTask>(list).Count == 13, "the second page");
-            Screen.Find<MaterialMenuButton>().SelectChoice(4);
+            OnPhone(() => Screen.Find<MaterialMenuButton>().SelectChoice(4));
 
             Until(() => Items<MyTask>(list).Select(t => t.Id).SequenceEqual(new long[] { 101, 106, 107, 108, 109, 110, 111, 112, 113 }), "the In-Progress tasks");
         }
@@ -201,7 +201,7 @@ namespace GarteTia.Tests
             var list = OpenMyTasks();
             Assert.Contains("Rejected", Screen.Texts(Row(list, Items<MyTask>(list).FindIndex(t => t.Id == 104))));
 
-            Screen.Find<MaterialMenuButton>().SelectChoice(2);
+            OnPhone(() => Screen.Find<MaterialMenuButton>().SelectChoice(2));
             Until(() => Items<MyTask>(list).Select(t => t.Id).SequenceEqual(new long[] { 104 }), "the rejected task");
             Screen.Tap("file.png");
             Shows<RejectedTaskInfoPopup>();
@@ -241,7 +241,7 @@ namespace GarteTia.Tests
             AssertPicture(media[0].Path, 60, 120, redCorner: (1, 0));
             AssertPicture(media[1].Path, 90, 60, redCorner: (0, 0));
 
-            Screen.Visible().OfType<ImageButton>().Single(b => b.CommandParameter == media[1]).SendClicked();
+            OnPhone(Screen.Visible().OfType<ImageButton>().Single(b => b.CommandParameter == media[1]).SendClicked);
             Until(() => Screen.Visible().OfType<FFImageLoading.Forms.CachedImage>().Count() == 1, "one picture left");
             Screen.Type("Provide your account details", "Subscribed and confirmed.");
             Screen.Tap("Submit");
@@ -323,7 +323,7 @@ namespace GarteTia.Tests
         {
             SignInByEmail();
             Shows<HomePage>();
-            Application.Current.MainPage.Navigation.PushAsync(new WorkDonePage(taskId));
+            OnPhone(() => Application.Current.MainPage.Navigation.PushAsync(new WorkDonePage(taskId)));
             Shows<WorkDonePage>();
         }
 
@@ -344,9 +344,12 @@ namespace GarteTia.Tests
             var entry = Screen.Find<Entry>(field);
             Screen.Tap(entry);
             var picker = Screen.Visible(entry.Parent).OfType<DatePicker>().Single();
-            picker.SetValue(VisualElement.IsFocusedPropertyKey, true);
-            picker.Date = day;
-            picker.SetValue(VisualElement.IsFocusedPropertyKey, false);
+            OnPhone(() =>
+            {
+                picker.SetValue(VisualElement.IsFocusedPropertyKey, true);
+                picker.Date = day;
+                picker.SetValue(VisualElement.IsFocusedPropertyKey, false);
+            });
         }
 
         private static List<T> Items<T>(ListView list)

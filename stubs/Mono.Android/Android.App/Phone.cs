@@ -7,6 +7,7 @@ using System.Reflection;
 using Android.Content;
 using Android.Gms.Auth.Api.Phone;
 using Android.Gms.Common.Apis;
+using Android.OS;
 
 namespace Android.App
 {
@@ -20,21 +21,40 @@ namespace Android.App
 
         public static TActivity Launch<TActivity>() where TActivity : Activity, new()
         {
-            var activity = new TActivity();
-            activity.PerformCreate(null);
-            activity.PerformStart();
-            shown = activity;
-            return activity;
+            return OnMainThread(() =>
+            {
+                var activity = new TActivity();
+                activity.PerformCreate(null);
+                activity.PerformStart();
+                shown = activity;
+                return activity;
+            });
+        }
+
+        // What the person does and sees goes through the phone's main thread, after the work queued there before it.
+        public static T OnMainThread<T>(Func<T> work)
+        {
+            return MainThread.Looper.Run(work);
+        }
+
+        public static void OnMainThread(Action work)
+        {
+            MainThread.Looper.Run(work);
         }
 
         // The person presses the back key: the shown activity gets it.
         public static void Back()
         {
             Console.WriteLine("[back]");
-            shown?.OnBackPressed();
+            OnMainThread(() => shown?.OnBackPressed());
         }
 
         public static bool ReceiveSms(string text)
+        {
+            return OnMainThread(() => Receive(text));
+        }
+
+        private static bool Receive(string text)
         {
             Console.WriteLine("[sms] " + text);
             if (!SmsRetriever.Listening)

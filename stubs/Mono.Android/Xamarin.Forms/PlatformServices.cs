@@ -1,5 +1,6 @@
 // Stand-in for the Android platform services of Xamarin.Forms.Platform.Android (Device.PlatformServices and Device.Info).
 using System;
+using Android.OS;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -19,7 +20,7 @@ namespace Xamarin.Forms
         private static readonly HttpClient Http = new HttpClient();
         private static readonly HashSet<Timer> Timers = new HashSet<Timer>();
 
-        public bool IsInvokeRequired => false;
+        public bool IsInvokeRequired => !MainThread.Looper.IsCurrent;
 
         public string RuntimePlatform => Device.Android;
 
@@ -27,7 +28,7 @@ namespace Xamarin.Forms
 
         public void BeginInvokeOnMainThread(Action action)
         {
-            action();
+            MainThread.Looper.Post(_ => action(), null);
         }
 
         public Ticker CreateTicker()
@@ -93,7 +94,7 @@ namespace Xamarin.Forms
         public void StartTimer(TimeSpan interval, Func<bool> callback)
         {
             Timer timer = null;
-            timer = new Timer(_ =>
+            timer = new Timer(_ => MainThread.Looper.Post(__ =>
             {
                 if (callback())
                 {
@@ -105,7 +106,7 @@ namespace Xamarin.Forms
                     Timers.Remove(timer);
                 }
                 timer.Dispose();
-            });
+            }, null));
             lock (Timers)
             {
                 Timers.Add(timer);
@@ -142,7 +143,7 @@ namespace Xamarin.Forms
             {
                 lock (gate)
                 {
-                    timer = timer ?? new Timer(_ => Tick(), null, 16, Timeout.Infinite);
+                    timer = timer ?? new Timer(_ => MainThread.Looper.Post(__ => Tick(), null), null, 16, Timeout.Infinite);
                 }
             }
 

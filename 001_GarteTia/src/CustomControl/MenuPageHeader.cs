@@ -1,4 +1,3 @@
-using System;
 using System.Linq;
 using Xamarin.Forms;
 
@@ -8,24 +7,13 @@ namespace GarteTia.CustomControl
     /// Header of the pages shown in the dashboard's flyout: a menu icon that opens the flyout,
     /// the page title, and an optional image at the end.
     /// </summary>
-    public class MenuPageHeader : ContentView
+    public class MenuPageHeader : PageHeader
     {
-        public static readonly BindableProperty TitleProperty =
-            BindableProperty.Create(nameof(Title), typeof(string), typeof(MenuPageHeader), string.Empty,
-                propertyChanged: (bindable, oldValue, newValue) => ((MenuPageHeader)bindable).titleLabel.Text = (string)newValue);
-
         public static readonly BindableProperty ImageSourceProperty =
             BindableProperty.Create(nameof(ImageSource), typeof(ImageSource), typeof(MenuPageHeader), null,
                 propertyChanged: (bindable, oldValue, newValue) => ((MenuPageHeader)bindable).SetImage((ImageSource)newValue));
 
-        private readonly Label titleLabel;
         private readonly Image image;
-
-        public string Title
-        {
-            get => (string)GetValue(TitleProperty);
-            set => SetValue(TitleProperty, value);
-        }
 
         public ImageSource ImageSource
         {
@@ -33,27 +21,8 @@ namespace GarteTia.CustomControl
             set => SetValue(ImageSourceProperty, value);
         }
 
-        public MenuPageHeader()
+        public MenuPageHeader() : base("menu.png", 25)
         {
-            var menuButton = new ImageButton
-            {
-                BackgroundColor = Color.Transparent,
-                HeightRequest = 25,
-                WidthRequest = 25,
-                Source = "menu.png",
-                VerticalOptions = LayoutOptions.Center
-            };
-            menuButton.Clicked += MenuButton_Clicked;
-
-            titleLabel = new Label
-            {
-                FontFamily = "MullerBold",
-                FontSize = 18,
-                TextColor = (Color)Application.Current.Resources["AppBlueColor"],
-                VerticalOptions = LayoutOptions.Center
-            };
-            Grid.SetColumn(titleLabel, 1);
-
             image = new Image
             {
                 HeightRequest = 25,
@@ -61,20 +30,9 @@ namespace GarteTia.CustomControl
                 IsVisible = false,
                 VerticalOptions = LayoutOptions.Center
             };
-            Grid.SetColumn(image, 2);
-
-            Content = new Grid
-            {
-                Padding = new Thickness(15, 0),
-                ColumnSpacing = 15,
-                ColumnDefinitions =
-                {
-                    new ColumnDefinition { Width = GridLength.Auto },
-                    new ColumnDefinition { Width = GridLength.Star },
-                    new ColumnDefinition { Width = GridLength.Auto }
-                },
-                Children = { menuButton, titleLabel, image }
-            };
+            var grid = (Grid)Content;
+            grid.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Auto });
+            grid.Children.Add(image, 2, 0);
         }
 
         private void SetImage(ImageSource source)
@@ -83,7 +41,7 @@ namespace GarteTia.CustomControl
             image.IsVisible = source != null;
         }
 
-        private void MenuButton_Clicked(object sender, EventArgs e)
+        protected override void OnIconClicked()
         {
             var flyoutPage = FindFlyoutPage();
             if (flyoutPage != null)

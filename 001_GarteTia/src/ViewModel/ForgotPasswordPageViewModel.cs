@@ -1,5 +1,6 @@
 using System;
 using System.Net.Http;
+using System.Threading.Tasks;
 using System.Windows.Input;
 using Newtonsoft.Json;
 using GarteTia.ConstantHelper;
@@ -180,23 +181,7 @@ namespace GarteTia.ViewModel
             }
         }
 
-        public ICommand BackButtonCommand
-        {
-            get
-            {
-                return new Command(async () =>
-                {
-                    try
-                    {
-                        await Application.Current.MainPage.Navigation.PopAsync();
-                    }
-                    catch (Exception ex)
-                    {
-                        Console.WriteLine(ex.Message);
-                    }
-                });
-            }
-        }
+        public ICommand BackButtonCommand => BackCommand;
         #endregion
 
         #region Methods
@@ -231,33 +216,16 @@ namespace GarteTia.ViewModel
                 {
                     EmailAddress = EmailAddress.Trim()
                 };
-                var response = await Api_Service.CallApi(HttpMethod.Post, Constants.ForgotPasswordUrl, JsonConvert.SerializeObject(request), false);
-                if (response == null)
-                {
-                    return;
-                }
-                if (!response.Success)
-                {
-                    ShowToast(response.Error ?? Constants.SomethingWentWrongMsg);
-                    return;
-                }
-                var result = Api_Service.ConvertResult<Result>(response.Result);
+                var result = await Post(Constants.ForgotPasswordUrl, request);
                 if (result == null)
                 {
                     return;
                 }
-                if (result.Success)
-                {
-                    if (!string.IsNullOrEmpty(result.Message))
-                    {
-                        ShowToast(result.Message);
-                    }
-                    IsForgotViewVisible = false;
-                }
-                else
+                if (!string.IsNullOrEmpty(result.Message))
                 {
                     ShowToast(result.Message);
                 }
+                IsForgotViewVisible = false;
             }
             catch (Exception ex)
             {
@@ -290,31 +258,14 @@ namespace GarteTia.ViewModel
                     Code = Code.Trim(),
                     NewPassword = NewPassword
                 };
-                var response = await Api_Service.CallApi(HttpMethod.Post, Constants.ResetPasswordUrl, JsonConvert.SerializeObject(request), false);
-                if (response == null)
-                {
-                    return;
-                }
-                if (!response.Success)
-                {
-                    ShowToast(response.Error ?? Constants.SomethingWentWrongMsg);
-                    return;
-                }
-                var result = Api_Service.ConvertResult<Result>(response.Result);
+                var result = await Post(Constants.ResetPasswordUrl, request);
                 if (result == null)
                 {
                     return;
                 }
-                if (result.Success)
-                {
-                    HideLoader();
-                    ShowToast(string.IsNullOrEmpty(result.Message) ? "Password reset" : result.Message);
-                    await Application.Current.MainPage.Navigation.PopAsync();
-                }
-                else
-                {
-                    ShowToast(result.Message);
-                }
+                HideLoader();
+                ShowToast(string.IsNullOrEmpty(result.Message) ? "Password reset" : result.Message);
+                await Application.Current.MainPage.Navigation.PopAsync();
             }
             catch (Exception ex)
             {
@@ -325,6 +276,30 @@ namespace GarteTia.ViewModel
                 HideLoader();
                 _isBusy = false;
             }
+        }
+
+        /// <summary>
+        /// Posts the request; the server's answer when it succeeded, else null (the reason is shown).
+        /// </summary>
+        private async Task<Result> Post(string url, object request)
+        {
+            var response = await Api_Service.CallApi(HttpMethod.Post, url, JsonConvert.SerializeObject(request), false);
+            if (response == null)
+            {
+                return null;
+            }
+            if (!response.Success)
+            {
+                ShowToast(response.Error ?? Constants.SomethingWentWrongMsg);
+                return null;
+            }
+            var result = Api_Service.ConvertResult<Result>(response.Result);
+            if (result != null && !result.Success)
+            {
+                ShowToast(result.Message);
+                return null;
+            }
+            return result;
         }
         #endregion
     }

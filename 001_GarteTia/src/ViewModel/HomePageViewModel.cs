@@ -1,14 +1,9 @@
-using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.Net.Http;
 using System.Threading.Tasks;
-using System.Windows.Input;
 using GarteTia.ConstantHelper;
 using GarteTia.Model;
 using GarteTia.Services.ApiService;
-using Xamarin.Forms;
-using Xamarin.Forms.Extended;
 
 namespace GarteTia.ViewModel
 {
@@ -16,211 +11,13 @@ namespace GarteTia.ViewModel
     /// View model for the home page: the tasks open to take, loaded PageSize at a time as the end
     /// of the list appears.
     /// </summary>
-    public class HomePageViewModel : BaseViewModel
+    public class HomePageViewModel : PagedListViewModel<TaskItem>
     {
-        #region Private Properties
-        private int _pageNo;
-        private int _pageSize;
-        private int _itemTreshold;
-        private bool _isLoading;
-        private bool _isNoRecord;
-        private bool _isListRefreshing;
-        private InfiniteScrollCollection<TaskItem> _taskList;
-        /// <summary>
-        /// Grows each time the list starts over, so a page that arrives for an older list is dropped.
-        /// </summary>
-        private int _listVersion;
-        #endregion
-
-        #region Public Properties
-        /// <summary>
-        /// Pages loaded so far; 0 starts the list over.
-        /// </summary>
-        public int PageNo
-        {
-            get => _pageNo;
-            set
-            {
-                _pageNo = value;
-                OnPropertyChanged(nameof(PageNo));
-            }
-        }
-
-        public int PageSize
-        {
-            get => _pageSize;
-            set
-            {
-                _pageSize = value;
-                OnPropertyChanged(nameof(PageSize));
-            }
-        }
-
-        /// <summary>
-        /// Positive while more pages may follow; -1 once a page came back short.
-        /// </summary>
-        public int ItemTreshold
-        {
-            get => _itemTreshold;
-            set
-            {
-                _itemTreshold = value;
-                OnPropertyChanged(nameof(ItemTreshold));
-            }
-        }
-
-        public bool IsLoading
-        {
-            get => _isLoading;
-            set
-            {
-                _isLoading = value;
-                OnPropertyChanged(nameof(IsLoading));
-            }
-        }
-
-        public bool IsNoRecord
-        {
-            get => _isNoRecord;
-            set
-            {
-                _isNoRecord = value;
-                OnPropertyChanged(nameof(IsNoRecord));
-            }
-        }
-
-        public bool IsListRefreshing
-        {
-            get => _isListRefreshing;
-            set
-            {
-                _isListRefreshing = value;
-                OnPropertyChanged(nameof(IsListRefreshing));
-            }
-        }
-
-        public InfiniteScrollCollection<TaskItem> TaskList
-        {
-            get => _taskList;
-            set
-            {
-                _taskList = value;
-                OnPropertyChanged(nameof(TaskList));
-            }
-        }
-        #endregion
-
-        #region Constructors
-        public HomePageViewModel()
-        {
-            PageSize = 10;
-            ItemTreshold = 1;
-            TaskList = new InfiniteScrollCollection<TaskItem>
-            {
-                OnLoadMore = LoadMoreTasks,
-                OnCanLoadMore = () => ItemTreshold > 0 && PageNo > 0
-            };
-        }
-        #endregion
-
-        #region Commands
-        public ICommand RefreshTaskListCommand
-        {
-            get
-            {
-                return new Command(() =>
-                {
-                    IsListRefreshing = false;
-                    PageNo = 0;
-                    ItemTreshold = 1;
-                    LoadTaskList();
-                });
-            }
-        }
-        #endregion
-
         #region Methods
-        /// <summary>
-        /// Loads the page after PageNo; with PageNo 0 the list starts over behind the shimmer.
-        /// </summary>
-        public async void LoadTaskList()
-        {
-            var version = _listVersion;
-            try
-            {
-                if (PageNo == 0)
-                {
-                    version = ++_listVersion;
-                    TaskList.Clear();
-                    IsNoRecord = false;
-                    IsShimmerViewVisible = true;
-                }
-                var items = await GetTaskPage(PageNo + 1);
-                if (items == null || version != _listVersion)
-                {
-                    return;
-                }
-                AddPage(items);
-                foreach (var item in items)
-                {
-                    TaskList.Add(item);
-                }
-                IsNoRecord = TaskList.Count == 0;
-            }
-            catch (Exception ex)
-            {
-                Console.WriteLine(ex.Message);
-            }
-            finally
-            {
-                if (version == _listVersion)
-                {
-                    IsShimmerViewVisible = false;
-                }
-            }
-        }
-
-        /// <summary>
-        /// The list's OnLoadMore: the next page, which the list appends.
-        /// </summary>
-        private async Task<IEnumerable<TaskItem>> LoadMoreTasks()
-        {
-            var version = _listVersion;
-            try
-            {
-                IsLoading = true;
-                var items = await GetTaskPage(PageNo + 1);
-                if (items == null || version != _listVersion)
-                {
-                    return Enumerable.Empty<TaskItem>();
-                }
-                AddPage(items);
-                return items;
-            }
-            catch (Exception ex)
-            {
-                Console.WriteLine(ex.Message);
-                return Enumerable.Empty<TaskItem>();
-            }
-            finally
-            {
-                IsLoading = false;
-            }
-        }
-
-        private void AddPage(List<TaskItem> items)
-        {
-            PageNo++;
-            if (items.Count < PageSize)
-            {
-                ItemTreshold = -1;
-            }
-        }
-
         /// <summary>
         /// One page of tasks, or null when the call failed (the reason is shown).
         /// </summary>
-        private async Task<List<TaskItem>> GetTaskPage(int pageNo)
+        protected override async Task<List<TaskItem>> GetTaskPage(int pageNo)
         {
             var response = await Api_Service.CallApi(HttpMethod.Get, Constants.TaskListUrl + "?PageNo=" + pageNo + "&PageSize=" + PageSize, null, true);
             if (response == null)

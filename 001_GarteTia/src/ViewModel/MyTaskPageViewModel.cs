@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
-using System.Linq;
 using System.Net.Http;
 using System.Threading.Tasks;
 using System.Windows.Input;
@@ -11,7 +10,6 @@ using GarteTia.Model;
 using GarteTia.Services.ApiService;
 using GarteTia.Views.Popup;
 using Xamarin.Forms;
-using Xamarin.Forms.Extended;
 
 namespace GarteTia.ViewModel
 {
@@ -20,17 +18,10 @@ namespace GarteTia.ViewModel
     /// 3 Rejected, 4 In-Progress, 5 Expired) and, once both dates are picked, by a date range;
     /// loaded PageSize at a time as the end of the list appears.
     /// </summary>
-    public class MyTaskPageViewModel : BaseViewModel
+    public class MyTaskPageViewModel : PagedListViewModel<MyTask>
     {
         #region Private Properties
-        private int _pageNo;
-        private int _pageSize;
-        private int _itemTreshold;
-        private bool _isLoading;
-        private bool _isNoRecord;
-        private bool _isListRefreshing;
         private bool _isGuestViewVisible;
-        private InfiniteScrollCollection<MyTask> _taskList;
         private string _startDate;
         private string _endDate;
         private string _startDateText;
@@ -42,79 +33,9 @@ namespace GarteTia.ViewModel
         private bool _isEndDatePickerVisible;
         private string _filter;
         private int _statusValue;
-        /// <summary>
-        /// Grows each time the list starts over, so a page that arrives for an older list is dropped.
-        /// </summary>
-        private int _listVersion;
         #endregion
 
         #region Public Properties
-        /// <summary>
-        /// Pages loaded so far; 0 starts the list over.
-        /// </summary>
-        public int PageNo
-        {
-            get => _pageNo;
-            set
-            {
-                _pageNo = value;
-                OnPropertyChanged(nameof(PageNo));
-            }
-        }
-
-        public int PageSize
-        {
-            get => _pageSize;
-            set
-            {
-                _pageSize = value;
-                OnPropertyChanged(nameof(PageSize));
-            }
-        }
-
-        /// <summary>
-        /// Positive while more pages may follow; -1 once a page came back short.
-        /// </summary>
-        public int ItemTreshold
-        {
-            get => _itemTreshold;
-            set
-            {
-                _itemTreshold = value;
-                OnPropertyChanged(nameof(ItemTreshold));
-            }
-        }
-
-        public bool IsLoading
-        {
-            get => _isLoading;
-            set
-            {
-                _isLoading = value;
-                OnPropertyChanged(nameof(IsLoading));
-            }
-        }
-
-        public bool IsNoRecord
-        {
-            get => _isNoRecord;
-            set
-            {
-                _isNoRecord = value;
-                OnPropertyChanged(nameof(IsNoRecord));
-            }
-        }
-
-        public bool IsListRefreshing
-        {
-            get => _isListRefreshing;
-            set
-            {
-                _isListRefreshing = value;
-                OnPropertyChanged(nameof(IsListRefreshing));
-            }
-        }
-
         public bool IsGuestViewVisible
         {
             get => _isGuestViewVisible;
@@ -122,16 +43,6 @@ namespace GarteTia.ViewModel
             {
                 _isGuestViewVisible = value;
                 OnPropertyChanged(nameof(IsGuestViewVisible));
-            }
-        }
-
-        public InfiniteScrollCollection<MyTask> TaskList
-        {
-            get => _taskList;
-            set
-            {
-                _taskList = value;
-                OnPropertyChanged(nameof(TaskList));
             }
         }
 
@@ -238,8 +149,6 @@ namespace GarteTia.ViewModel
         #region Constructors
         public MyTaskPageViewModel()
         {
-            PageSize = 10;
-            ItemTreshold = 1;
             _filter = "All";
             IsGuestViewVisible = string.IsNullOrEmpty(App.Token);
             StartDateText = "Start date";
@@ -249,28 +158,10 @@ namespace GarteTia.ViewModel
             IsDatePickerVisible = false;
             IsEndDatePickerVisible = false;
             MinimumDatePicker = new DateTime(1900, 1, 1);
-            TaskList = new InfiniteScrollCollection<MyTask>
-            {
-                OnLoadMore = LoadMoreTasks,
-                OnCanLoadMore = () => ItemTreshold > 0 && PageNo > 0
-            };
         }
         #endregion
 
         #region Commands
-        public ICommand RefreshTaskListCommand
-        {
-            get
-            {
-                return new Command(() =>
-                {
-                    IsListRefreshing = false;
-                    PageNo = 0;
-                    LoadTaskData(_filter, _statusValue);
-                });
-            }
-        }
-
         /// <summary>
         /// The parameter is the tapped row's MyTask; shows why it was rejected.
         /// </summary>
@@ -301,7 +192,7 @@ namespace GarteTia.ViewModel
         /// Loads the page after PageNo of the tasks with status value (0 = all, filter is its name);
         /// with PageNo 0 the list starts over behind the shimmer. Guests get the guest view.
         /// </summary>
-        public async void LoadTaskData(string filter, int value)
+        public void LoadTaskData(string filter, int value)
         {
             IsGuestViewVisible = string.IsNullOrEmpty(App.Token);
             if (IsGuestViewVisible)
@@ -309,87 +200,29 @@ namespace GarteTia.ViewModel
                 IsNoRecord = false;
                 return;
             }
-            var version = _listVersion;
-            try
+            if (PageNo == 0 || value != _statusValue)
             {
-                if (PageNo == 0 || value != _statusValue)
-                {
-                    version = ++_listVersion;
-                    _filter = filter;
-                    _statusValue = value;
-                    PageNo = 0;
-                    ItemTreshold = 1;
-                    TaskList.Clear();
-                    IsNoRecord = false;
-                    IsShimmerViewVisible = true;
-                }
-                var items = await GetTaskPage(PageNo + 1);
-                if (items == null || version != _listVersion)
-                {
-                    return;
-                }
-                AddPage(items);
-                foreach (var item in items)
-                {
-                    TaskList.Add(item);
-                }
-                IsNoRecord = TaskList.Count == 0;
+                _filter = filter;
+                _statusValue = value;
+                PageNo = 0;
+                ItemTreshold = 1;
             }
-            catch (Exception ex)
-            {
-                Console.WriteLine(ex.Message);
-            }
-            finally
-            {
-                if (version == _listVersion)
-                {
-                    IsShimmerViewVisible = false;
-                }
-            }
+            LoadTaskList();
         }
 
         /// <summary>
-        /// The list's OnLoadMore: the next page, which the list appends.
+        /// Pull to refresh keeps the picked status.
         /// </summary>
-        private async Task<IEnumerable<MyTask>> LoadMoreTasks()
+        protected override void Reload()
         {
-            var version = _listVersion;
-            try
-            {
-                IsLoading = true;
-                var items = await GetTaskPage(PageNo + 1);
-                if (items == null || version != _listVersion)
-                {
-                    return Enumerable.Empty<MyTask>();
-                }
-                AddPage(items);
-                return items;
-            }
-            catch (Exception ex)
-            {
-                Console.WriteLine(ex.Message);
-                return Enumerable.Empty<MyTask>();
-            }
-            finally
-            {
-                IsLoading = false;
-            }
-        }
-
-        private void AddPage(List<MyTask> items)
-        {
-            PageNo++;
-            if (items.Count < PageSize)
-            {
-                ItemTreshold = -1;
-            }
+            LoadTaskData(_filter, _statusValue);
         }
 
         /// <summary>
         /// One page of the user's tasks with the current filters, ready for the list, or null when
         /// the call failed (the reason is shown).
         /// </summary>
-        private async Task<List<MyTask>> GetTaskPage(int pageNo)
+        protected override async Task<List<MyTask>> GetTaskPage(int pageNo)
         {
             var startDay = DateRangeDay(StartDate);
             var endDay = DateRangeDay(EndDate);

@@ -14,8 +14,6 @@ namespace Rg.Plugins.Popup.Contracts
         Task PushAsync(PopupPage page, bool animate = true);
 
         Task PopAsync(bool animate = true);
-
-        Task PopAllAsync(bool animate = true);
     }
 }
 
@@ -61,19 +59,6 @@ namespace Rg.Plugins.Popup.Services
                 throw new IndexOutOfRangeException("No Page in PopupStack");
             }
             Remove(_stack[_stack.Count - 1]);
-            return Task.CompletedTask;
-        }
-
-        public Task PopAllAsync(bool animate = true)
-        {
-            if (_stack.Count == 0)
-            {
-                throw new IndexOutOfRangeException("No Page in PopupStack");
-            }
-            while (_stack.Count > 0)
-            {
-                Remove(_stack[_stack.Count - 1]);
-            }
             return Task.CompletedTask;
         }
 

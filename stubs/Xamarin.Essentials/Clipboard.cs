@@ -12,7 +12,5 @@ namespace Xamarin.Essentials
             Console.WriteLine("[clipboard] " + text);
             return Task.CompletedTask;
         }
-
-        public static Task<string> GetTextAsync() => Task.FromResult(Phone.ClipboardText);
     }
 }

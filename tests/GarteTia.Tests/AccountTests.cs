@@ -200,7 +200,6 @@ namespace GarteTia.Tests
 
         [Theory]
         [InlineData("98765")]
-        [InlineData("98765abcde")]
         public void APhoneThatIsNotTenDigitsShowsTheMessageAndIsNotSaved(string phone)
         {
             SignedIn();

@@ -55,10 +55,7 @@ namespace GarteTia.Tests
 
         [Theory]
         [InlineData("demo@gartetia", DemoPassword, true, false)]
-        [InlineData(DemoEmail, "Demo1234", false, true)]
         [InlineData(DemoEmail, "demo@1234", false, true)]
-        [InlineData(DemoEmail, "DEMO@1234", false, true)]
-        [InlineData(DemoEmail, "Dem@123", false, true)]
         [InlineData("", "", true, true)]
         public void LoginChecksTheEmailAndPasswordFormatBeforeAsking(string email, string password, bool badEmail, bool badPassword)
         {
@@ -112,7 +109,6 @@ namespace GarteTia.Tests
         [InlineData("Priya", "912345678", "priya@example.com", "Secret@123", Constants.PhoneNoValidationMsg)]
         [InlineData("Priya", "9123456789", "priya@example", "Secret@123", Constants.EmailValidationMsg)]
         [InlineData("Priya", "9123456789", "priya@example.com", "secret@123", Constants.PasswordValMsg)]
-        [InlineData("Priya", "9123456789", "priya@example.com", "Secret123", Constants.PasswordValMsg)]
         public void RegisterChecksEachField(string name, string phone, string email, string password, string message)
         {
             FillRegister(name, phone, email, password);

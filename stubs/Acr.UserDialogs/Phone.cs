@@ -7,6 +7,5 @@ namespace Acr.UserDialogs
     {
         public static List<string> Toasts = new List<string>();
         public static bool IsLoading;
-        public static string LoadingTitle;
     }
 }

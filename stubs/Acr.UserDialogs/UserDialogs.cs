@@ -6,23 +6,10 @@ using Xamarin.Forms;
 
 namespace Acr.UserDialogs
 {
-    public interface IUserDialogs
+    public class UserDialogs
     {
-        Task AlertAsync(string message, string title = null, string okText = null);
-        Task<bool> ConfirmAsync(string message, string title = null, string okText = null, string cancelText = null);
-        Task<string> ActionSheetAsync(string title, string cancel, string destructive, CancellationToken? cancelToken = null, params string[] buttons);
-        void Toast(string message);
-        void ShowLoading(string title = null);
-        void HideLoading();
-    }
+        public static UserDialogs Instance { get; } = new UserDialogs();
 
-    public static class UserDialogs
-    {
-        public static IUserDialogs Instance { get; } = new FormsUserDialogs();
-    }
-
-    class FormsUserDialogs : IUserDialogs
-    {
         static Page MainPage => Application.Current.MainPage;
 
         public Task AlertAsync(string message, string title = null, string okText = null)
@@ -43,13 +30,11 @@ namespace Acr.UserDialogs
         public void ShowLoading(string title = null)
         {
             Phone.IsLoading = true;
-            Phone.LoadingTitle = title;
         }
 
         public void HideLoading()
         {
             Phone.IsLoading = false;
-            Phone.LoadingTitle = null;
         }
     }
 }

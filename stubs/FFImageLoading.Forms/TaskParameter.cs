@@ -26,8 +26,8 @@ namespace FFImageLoading.Work
             return this;
         }
 
-        // A 0 side is computed from the other; with both, the image fits inside width x height. Never upscales.
-        public TaskParameter DownSample(int width = 0, int height = 0)
+        // The image is scaled to fit inside width x height; it is never upscaled.
+        public TaskParameter DownSample(int width, int height)
         {
             _width = width;
             _height = height;
@@ -69,25 +69,12 @@ namespace FFImageLoading.Work
 
         private SKBitmap Scale(SKBitmap bitmap)
         {
-            if (_width <= 0 && _height <= 0)
+            if (_width <= 0 || _height <= 0)
             {
                 return bitmap;
             }
 
-            double scale;
-            if (_width <= 0)
-            {
-                scale = (double)_height / bitmap.Height;
-            }
-            else if (_height <= 0)
-            {
-                scale = (double)_width / bitmap.Width;
-            }
-            else
-            {
-                scale = Math.Min((double)_width / bitmap.Width, (double)_height / bitmap.Height);
-            }
-
+            var scale = Math.Min((double)_width / bitmap.Width, (double)_height / bitmap.Height);
             if (scale >= 1)
             {
                 return bitmap;

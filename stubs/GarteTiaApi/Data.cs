@@ -44,7 +44,6 @@ namespace GarteTiaApi
         public int Points { get; set; }
         public string UserImage { get; set; } = "";
         public string LoginType { get; set; } = "Email";
-        public string DeviceTokens { get; set; }
         public string ResetCode { get; set; }
         public List<UserTask> Tasks { get; set; } = new List<UserTask>();
         public List<Claim> Claims { get; set; } = new List<Claim>();

@@ -16,7 +16,6 @@ namespace GarteTiaApi
             for (int y = 0; y < size; y++)
             {
                 int row = y * (size * 4 + 1);
-                raw[row] = 0;
                 for (int x = 0; x < size; x++)
                 {
                     int p = row + 1 + x * 4;
@@ -71,28 +70,16 @@ namespace GarteTiaApi
             return Encode(size, size, raw);
         }
 
+        /// <summary>The pictures the app sends: PNG (a profile photo) or JPEG (a task's screenshots).</summary>
         public static bool IsImage(byte[] bytes)
         {
             return bytes.Length > 8 && ((bytes[0] == 0x89 && bytes[1] == (byte)'P' && bytes[2] == (byte)'N' && bytes[3] == (byte)'G')
-                || (bytes[0] == 0xFF && bytes[1] == 0xD8) || (bytes[0] == (byte)'G' && bytes[1] == (byte)'I' && bytes[2] == (byte)'F')
-                || (bytes[0] == (byte)'R' && bytes[1] == (byte)'I' && bytes[8] == (byte)'W'));
+                || (bytes[0] == 0xFF && bytes[1] == 0xD8));
         }
 
         public static string ContentType(byte[] bytes)
         {
-            if (bytes.Length > 2 && bytes[0] == 0xFF && bytes[1] == 0xD8)
-            {
-                return "image/jpeg";
-            }
-            if (bytes.Length > 2 && bytes[0] == (byte)'G')
-            {
-                return "image/gif";
-            }
-            if (bytes.Length > 2 && bytes[0] == (byte)'R')
-            {
-                return "image/webp";
-            }
-            return "image/png";
+            return bytes.Length > 2 && bytes[0] == 0xFF && bytes[1] == 0xD8 ? "image/jpeg" : "image/png";
         }
 
         private static byte[] Encode(int width, int height, byte[] raw)
@@ -166,11 +153,7 @@ namespace GarteTiaApi
 
         private static (byte, byte, byte) ParseColor(string color)
         {
-            string hex = (color ?? "#757575").TrimStart('#');
-            if (hex.Length != 6)
-            {
-                hex = "757575";
-            }
+            string hex = color.TrimStart('#');
             return (Convert.ToByte(hex.Substring(0, 2), 16), Convert.ToByte(hex.Substring(2, 2), 16), Convert.ToByte(hex.Substring(4, 2), 16));
         }
     }

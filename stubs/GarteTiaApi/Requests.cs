@@ -27,7 +27,6 @@ namespace GarteTiaApi
         public string PhoneNumber { get; set; }
         public string Type { get; set; }
         public string UserImage { get; set; }
-        public string DeviceTokens { get; set; }
     }
 
     public class RegisterRequest
@@ -37,7 +36,6 @@ namespace GarteTiaApi
         public string EmailAddress { get; set; }
         public string Password { get; set; }
         public string ReferalCode { get; set; }
-        public string DeviceTokens { get; set; }
     }
 
     public class ResetPasswordRequest

@@ -11,9 +11,9 @@ namespace GarteTiaApi
 
         /// <summary>
         /// Builds the backend on <paramref name="url"/> (e.g. http://127.0.0.1:0 for a free port) with a new Store
-        /// seeded from <paramref name="dataFile"/> (default: seed.json beside the assembly). Start it with StartAsync/Run.
+        /// seeded from seed.json beside the assembly. Start it with Start/StartAsync.
         /// </summary>
-        public static WebApplication Create(string url, string dataFile = null)
+        public static WebApplication Create(string url)
         {
             var builder = WebApplication.CreateBuilder(new WebApplicationOptions
             {
@@ -22,7 +22,7 @@ namespace GarteTiaApi
             });
             builder.Logging.SetMinimumLevel(LogLevel.Warning);
             builder.WebHost.UseUrls(url);
-            builder.Services.AddSingleton(Store.Load(dataFile ?? Path.Combine(Path.GetDirectoryName(typeof(Server).Assembly.Location), "seed.json")));
+            builder.Services.AddSingleton(Store.Load(Path.Combine(Path.GetDirectoryName(typeof(Server).Assembly.Location), "seed.json")));
             var app = builder.Build();
             Map(app);
             return app;

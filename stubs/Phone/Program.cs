@@ -59,7 +59,7 @@ namespace GarteTia.Phone
                     Plugin.FacebookClient.Phone.Account = new Plugin.FacebookClient.FacebookAccount { Id = rest, FirstName = rest.Split('@')[0], LastName = "", Email = rest };
                     break;
                 case "google":
-                    Plugin.GoogleClient.Phone.Account = new Plugin.GoogleClient.Shared.GoogleUser { Id = rest, Name = rest.Split('@')[0], GivenName = rest.Split('@')[0], Email = rest, Picture = new Uri("http://127.0.0.1/avatar.png") };
+                    Plugin.GoogleClient.Phone.Account = new Plugin.GoogleClient.Shared.GoogleUser { Id = rest, Name = rest.Split('@')[0], GivenName = rest.Split('@')[0], Email = rest, Picture = new Uri(GarteTia.ConstantHelper.Constants.DefaultAvatarUrl) };
                     break;
                 case "menu": OnMainThread(() => Screen.Find<XF.Material.Forms.UI.MaterialMenuButton>().SelectChoice(int.Parse(rest))); break;
                 case "scroll": OnMainThread(() => list.SendCellAppearing(((ITemplatedItemsView<Cell>)list).TemplatedItems.Last())); break;

@@ -64,7 +64,7 @@ namespace GarteTia.Phone
             }
         }
 
-        public static string TextOf(Element element)
+        static string TextOf(Element element)
         {
             switch (element)
             {

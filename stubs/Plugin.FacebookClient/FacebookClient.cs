@@ -1,6 +1,5 @@
 // Stand-in for Plugin.FacebookClient: signs in Phone.Account and answers the requested Graph fields as JSON.
 using System;
-using System.Linq;
 using System.Threading.Tasks;
 using Newtonsoft.Json.Linq;
 
@@ -42,7 +41,6 @@ namespace Plugin.FacebookClient
     class FacebookClientManager : IFacebookClient
     {
         FacebookAccount account;
-        string[] granted = new string[0];
 
         public bool IsLoggedIn => account != null;
 
@@ -50,11 +48,7 @@ namespace Plugin.FacebookClient
 
         public Task RequestUserDataAsync(string[] fields, string[] permissions)
         {
-            if (account == null)
-            {
-                account = Phone.Account;
-                granted = permissions ?? new string[0];
-            }
+            account = account ?? Phone.Account;
             if (account == null)
             {
                 Console.WriteLine("[facebook] sign-in canceled");
@@ -69,7 +63,6 @@ namespace Plugin.FacebookClient
         public void Logout()
         {
             account = null;
-            granted = new string[0];
         }
 
         string UserData(string[] fields)
@@ -86,7 +79,7 @@ namespace Plugin.FacebookClient
                         data[field] = account.LastName;
                         break;
                     case "email":
-                        if (account.Email != null && granted.Contains("email"))
+                        if (account.Email != null)
                         {
                             data[field] = account.Email;
                         }

@@ -9,7 +9,6 @@ namespace Plugin.GoogleClient.Shared
         public string Id { get; set; }
         public string Name { get; set; }
         public string GivenName { get; set; }
-        public string FamilyName { get; set; }
         public string Email { get; set; }
         public Uri Picture { get; set; }
     }

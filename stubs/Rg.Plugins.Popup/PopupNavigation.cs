@@ -5,32 +5,13 @@ using System.Threading.Tasks;
 using Rg.Plugins.Popup.Pages;
 using Xamarin.Forms;
 
-namespace Rg.Plugins.Popup.Contracts
-{
-    public interface IPopupNavigation
-    {
-        IReadOnlyList<PopupPage> PopupStack { get; }
-
-        Task PushAsync(PopupPage page, bool animate = true);
-
-        Task PopAsync(bool animate = true);
-    }
-}
-
 namespace Rg.Plugins.Popup.Services
 {
-    using Rg.Plugins.Popup.Contracts;
-
-    public static class PopupNavigation
-    {
-        public static IPopupNavigation Instance => Stack;
-
-        internal static readonly PopupStackNavigation Stack = new PopupStackNavigation();
-    }
-
-    internal class PopupStackNavigation : IPopupNavigation
+    public class PopupNavigation
     {
         private readonly List<PopupPage> _stack = new List<PopupPage>();
+
+        public static PopupNavigation Instance { get; } = new PopupNavigation();
 
         public IReadOnlyList<PopupPage> PopupStack => _stack.AsReadOnly();
 
@@ -58,19 +39,11 @@ namespace Rg.Plugins.Popup.Services
             {
                 throw new IndexOutOfRangeException("No Page in PopupStack");
             }
-            Remove(_stack[_stack.Count - 1]);
-            return Task.CompletedTask;
-        }
-
-        internal bool Remove(PopupPage page)
-        {
-            if (!_stack.Remove(page))
-            {
-                return false;
-            }
+            var page = _stack[_stack.Count - 1];
+            _stack.RemoveAt(_stack.Count - 1);
             page.SendDisappearing();
             page.Parent = null;
-            return true;
+            return Task.CompletedTask;
         }
     }
 }

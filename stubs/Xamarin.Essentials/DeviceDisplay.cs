@@ -1,4 +1,4 @@
-// Stand-in for Xamarin.Essentials.DeviceDisplay: the phone's display is Phone.Display.
+// Stand-in for Xamarin.Essentials.DeviceDisplay: the phone's display, 1080 x 2340 pixels at density 2.75.
 namespace Xamarin.Essentials
 {
     public readonly struct DisplayInfo
@@ -17,6 +17,6 @@ namespace Xamarin.Essentials
 
     public static class DeviceDisplay
     {
-        public static DisplayInfo MainDisplayInfo => Phone.Display;
+        public static DisplayInfo MainDisplayInfo { get; } = new DisplayInfo(1080, 2340, 2.75);
     }
 }

@@ -5,15 +5,9 @@ namespace Xamarin.Essentials
 {
     public class FeatureNotSupportedException : NotSupportedException
     {
-        public FeatureNotSupportedException(string message) : base(message)
-        {
-        }
     }
 
     public class PermissionException : UnauthorizedAccessException
     {
-        public PermissionException(string message) : base(message)
-        {
-        }
     }
 }

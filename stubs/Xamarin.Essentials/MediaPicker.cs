@@ -6,32 +6,23 @@ namespace Xamarin.Essentials
 {
     public class FileResult
     {
-        public FileResult(string fullPath)
+        private readonly string fullPath;
+
+        internal FileResult(string fullPath)
         {
-            FullPath = fullPath;
-            FileName = Path.GetFileName(fullPath);
+            this.fullPath = fullPath;
         }
 
-        public string FullPath { get; }
-        public string FileName { get; }
-
-        public Task<Stream> OpenReadAsync() => Task.FromResult<Stream>(File.OpenRead(FullPath));
+        public Task<Stream> OpenReadAsync() => Task.FromResult<Stream>(File.OpenRead(fullPath));
     }
 
     public static class MediaPicker
     {
-        public static bool IsCaptureSupported => Phone.HasCamera;
+        public static bool IsCaptureSupported => true;
 
         public static Task<FileResult> PickPhotoAsync() => Task.FromResult(Picked());
 
-        public static Task<FileResult> CapturePhotoAsync()
-        {
-            if (!Phone.HasCamera)
-            {
-                throw new FeatureNotSupportedException("This phone has no camera.");
-            }
-            return Task.FromResult(Picked());
-        }
+        public static Task<FileResult> CapturePhotoAsync() => Task.FromResult(Picked());
 
         static FileResult Picked() => Phone.NextPhoto == null ? null : new FileResult(Phone.NextPhoto);
     }

@@ -5,8 +5,6 @@ namespace Xamarin.Essentials
 {
     public enum PermissionStatus
     {
-        Unknown,
-        Denied,
         Granted
     }
 

@@ -9,10 +9,8 @@ namespace Xamarin.Essentials
     {
         public static string PreferencesFile = Path.Combine(DataFolder(), "Xamarin.Essentials.preferences.json");
         public static string NextPhoto;
-        public static bool HasCamera = true;
         public static string ClipboardText;
         public static List<string> Shares = new List<string>();
-        public static DisplayInfo Display = new DisplayInfo(1080, 2340, 2.75);
 
         static string DataFolder()
         {

@@ -2,7 +2,6 @@
 // asks the list's source (an IInfiniteScrollLoader) for more.
 using System;
 using System.Collections;
-using System.Linq;
 
 namespace Xamarin.Forms.Extended
 {
@@ -48,7 +47,7 @@ namespace Xamarin.Forms.Extended
             {
                 return;
             }
-            var items = _listView.ItemsSource as IList ?? _listView.ItemsSource.Cast<object>().ToList();
+            var items = (IList)_listView.ItemsSource;
             if (items.Count == 0 || !Equals(items[items.Count - 1], e.Item))
             {
                 return;

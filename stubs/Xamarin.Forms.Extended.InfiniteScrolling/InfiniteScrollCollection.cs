@@ -11,15 +11,6 @@ namespace Xamarin.Forms.Extended
     {
         private bool _isLoadingMore;
 
-        public InfiniteScrollCollection()
-        {
-        }
-
-        public InfiniteScrollCollection(IEnumerable<T> items)
-            : base(items)
-        {
-        }
-
         public Func<Task<IEnumerable<T>>> OnLoadMore { get; set; }
 
         public Func<bool> OnCanLoadMore { get; set; }

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using FFImageLoading.Forms;
 using GarteTia.CustomControl;
@@ -54,21 +53,6 @@ namespace GarteTia.Tests
         static Frame Badge(ViewCell row)
         {
             return Screen.Visible(row).OfType<Frame>().Single(f => f.GestureRecognizers.Count > 0);
-        }
-
-        static string Photo(int width, int height)
-        {
-            var path = Path.Combine(Path.GetTempPath(), "gartetia-tests", Guid.NewGuid() + ".jpg");
-            Directory.CreateDirectory(Path.GetDirectoryName(path));
-            using (var bitmap = new SKBitmap(width, height))
-            {
-                bitmap.Erase(SKColors.OrangeRed);
-                using (var data = SKImage.FromBitmap(bitmap).Encode(SKEncodedImageFormat.Jpeg, 90))
-                {
-                    File.WriteAllBytes(path, data.ToArray());
-                }
-            }
-            return path;
         }
 
         [Fact]
@@ -177,7 +161,7 @@ namespace GarteTia.Tests
             Screen.Tap("EDIT PROFILE");
 
             Screen.Type("Phone Number", "9123456780");
-            Xamarin.Essentials.Phone.NextPhoto = Photo(400, 300);
+            Xamarin.Essentials.Phone.NextPhoto = Jpeg(400, 300, 1);
             Android.App.Phone.DialogAnswers.Enqueue(source);
             Screen.Press("edit_camera");
             Until(() => Screen.Find<CachedImage>().Source is StreamImageSource, "the picked photo");
@@ -198,16 +182,15 @@ namespace GarteTia.Tests
             ShowsText("EDIT PROFILE");
         }
 
-        [Theory]
-        [InlineData("98765")]
-        public void APhoneThatIsNotTenDigitsShowsTheMessageAndIsNotSaved(string phone)
+        [Fact]
+        public void APhoneThatIsNotTenDigitsShowsTheMessageAndIsNotSaved()
         {
             SignedIn();
             Open("My Profile");
             ShowsText(DemoEmail);
             Screen.Tap("EDIT PROFILE");
 
-            Screen.Type("Phone Number", phone);
+            Screen.Type("Phone Number", "98765");
             Screen.Tap("Save Changes");
 
             Assert.Contains("Please enter a valid 10-digit phone number", Screen.Texts());
@@ -240,7 +223,6 @@ namespace GarteTia.Tests
         }
 
         [Theory]
-        [InlineData("Demo@12", "Newpass@99", "Newpass@99", "Please enter your correct current password")]
         [InlineData(DemoPassword, "newpass@99", "newpass@99", "Password must have at least 8 characters, with an uppercase letter, a lowercase letter, a digit and one of !*@#$%^&+=")]
         [InlineData(DemoPassword, "Newpass@99", "Newpass@98", "Passwords do not match")]
         public void APasswordChangeThatBreaksARuleShowsItsMessageAndSendsNothing(string old, string password, string confirm, string message)

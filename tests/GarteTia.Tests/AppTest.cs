@@ -8,6 +8,7 @@ using GarteTia.Phone;
 using GarteTiaApi;
 using Microsoft.AspNetCore.Builder;
 using Rg.Plugins.Popup.Services;
+using SkiaSharp;
 using Xamarin.Forms;
 using Xunit;
 
@@ -91,6 +92,38 @@ namespace GarteTia.Tests
         protected static void Toasted(string text)
         {
             Until(() => Acr.UserDialogs.Phone.Toasts.Contains(text), "the toast '" + text + "'");
+        }
+
+        /// <summary>
+        /// A JPEG whose top-left quarter is red (the rest blue), with an EXIF orientation segment unless it is 1.
+        /// </summary>
+        protected static string Jpeg(int width, int height, int orientation)
+        {
+            byte[] jpeg;
+            using (var bitmap = new SKBitmap(width, height))
+            using (var canvas = new SKCanvas(bitmap))
+            {
+                canvas.Clear(SKColors.Blue);
+                canvas.DrawRect(0, 0, width / 2, height / 2, new SKPaint { Color = SKColors.Red });
+                using (var data = SKImage.FromBitmap(bitmap).Encode(SKEncodedImageFormat.Jpeg, 95))
+                {
+                    jpeg = data.ToArray();
+                }
+            }
+            var path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".jpg");
+            if (orientation != 1)
+            {
+                byte[] exif =
+                {
+                    0xFF, 0xE1, 0x00, 0x22, (byte)'E', (byte)'x', (byte)'i', (byte)'f', 0, 0,
+                    (byte)'M', (byte)'M', 0x00, 0x2A, 0x00, 0x00, 0x00, 0x08,
+                    0x00, 0x01, 0x01, 0x12, 0x00, 0x03, 0x00, 0x00, 0x00, 0x01, 0x00, (byte)orientation, 0x00, 0x00,
+                    0x00, 0x00, 0x00, 0x00
+                };
+                jpeg = jpeg.Take(2).Concat(exif).Concat(jpeg.Skip(2)).ToArray();
+            }
+            File.WriteAllBytes(path, jpeg);
+            return path;
         }
 
         protected void SignInByEmail(string email = DemoEmail, string password = DemoPassword)

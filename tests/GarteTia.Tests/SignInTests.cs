@@ -279,7 +279,7 @@ namespace GarteTia.Tests
         {
             Plugin.GoogleClient.Phone.Account = new GoogleUser
             {
-                Id = "g-1", Name = "Omar Haddad", GivenName = "Omar", FamilyName = "Haddad", Email = "omar@example.com",
+                Id = "g-1", Name = "Omar Haddad", GivenName = "Omar", Email = "omar@example.com",
                 Picture = new Uri(Server.BaseUrl(Backend) + "avatar.png")
             };
             Launch();

@@ -12,7 +12,7 @@ namespace GarteTia.Convertor
     {
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            return value is bool isValid && !isValid ? Color.Red : Color.LightGray;
+            return value is false ? Color.Red : Color.LightGray;
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)

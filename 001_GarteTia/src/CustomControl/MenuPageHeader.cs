@@ -1,4 +1,3 @@
-using System.Linq;
 using Xamarin.Forms;
 
 namespace GarteTia.CustomControl
@@ -41,35 +40,19 @@ namespace GarteTia.CustomControl
             image.IsVisible = source != null;
         }
 
-        protected override void OnIconClicked()
-        {
-            var flyoutPage = FindFlyoutPage();
-            if (flyoutPage != null)
-            {
-                flyoutPage.IsPresented = true;
-            }
-        }
-
         /// <summary>
-        /// The flyout holding this header's page: one of its parents, else the main page or the
-        /// topmost flyout on the main page's navigation stack.
+        /// Opens the flyout whose Detail holds this header's page.
         /// </summary>
-        private FlyoutPage FindFlyoutPage()
+        protected override void OnIconClicked()
         {
             for (Element element = Parent; element != null; element = element.Parent)
             {
-                if (element is FlyoutPage parentFlyout)
+                if (element is FlyoutPage flyoutPage)
                 {
-                    return parentFlyout;
+                    flyoutPage.IsPresented = true;
+                    return;
                 }
             }
-
-            var mainPage = Application.Current.MainPage;
-            if (mainPage is FlyoutPage mainFlyout)
-            {
-                return mainFlyout;
-            }
-            return mainPage?.Navigation.NavigationStack.OfType<FlyoutPage>().LastOrDefault();
         }
     }
 }

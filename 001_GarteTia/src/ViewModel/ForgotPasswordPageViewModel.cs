@@ -263,7 +263,6 @@ namespace GarteTia.ViewModel
                 {
                     return;
                 }
-                HideLoader();
                 ShowToast(string.IsNullOrEmpty(result.Message) ? "Password reset" : result.Message);
                 await Application.Current.MainPage.Navigation.PopAsync();
             }
@@ -284,13 +283,9 @@ namespace GarteTia.ViewModel
         private async Task<Result> Post(string url, object request)
         {
             var response = await Api_Service.CallApi(HttpMethod.Post, url, JsonConvert.SerializeObject(request), false);
-            if (response == null)
-            {
-                return null;
-            }
             if (!response.Success)
             {
-                ShowToast(response.Error ?? Constants.SomethingWentWrongMsg);
+                ShowToast(response.Error);
                 return null;
             }
             var result = Api_Service.ConvertResult<Result>(response.Result);

@@ -20,13 +20,9 @@ namespace GarteTia.ViewModel
         protected override async Task<List<TaskItem>> GetTaskPage(int pageNo)
         {
             var response = await Api_Service.CallApi(HttpMethod.Get, Constants.TaskListUrl + "?PageNo=" + pageNo + "&PageSize=" + PageSize, null, true);
-            if (response == null)
-            {
-                return null;
-            }
             if (!response.Success)
             {
-                ShowToast(response.Error ?? Constants.SomethingWentWrongMsg);
+                ShowToast(response.Error);
                 return null;
             }
             var taskList = Api_Service.ConvertResult<TaskListResponseModel>(response.Result);

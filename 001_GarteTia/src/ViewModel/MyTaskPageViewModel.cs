@@ -31,7 +31,6 @@ namespace GarteTia.ViewModel
         private bool _isDatePickerVisible;
         private bool _isEndDateVisible;
         private bool _isEndDatePickerVisible;
-        private string _filter;
         private int _statusValue;
         #endregion
 
@@ -149,7 +148,6 @@ namespace GarteTia.ViewModel
         #region Constructors
         public MyTaskPageViewModel()
         {
-            _filter = "All";
             IsGuestViewVisible = string.IsNullOrEmpty(App.Token);
             StartDateText = "Start date";
             EndDateText = "End date";
@@ -189,10 +187,19 @@ namespace GarteTia.ViewModel
 
         #region Methods
         /// <summary>
-        /// Loads the page after PageNo of the tasks with status value (0 = all, filter is its name);
-        /// with PageNo 0 the list starts over behind the shimmer. Guests get the guest view.
+        /// Loads the page after PageNo of the tasks with status value (0 = all; filter is its name,
+        /// which the backend does not take); the callers set PageNo 0, so the list starts over.
         /// </summary>
         public void LoadTaskData(string filter, int value)
+        {
+            _statusValue = value;
+            Reload();
+        }
+
+        /// <summary>
+        /// Loads with the picked status; guests get the guest view instead.
+        /// </summary>
+        protected override void Reload()
         {
             IsGuestViewVisible = string.IsNullOrEmpty(App.Token);
             if (IsGuestViewVisible)
@@ -200,27 +207,12 @@ namespace GarteTia.ViewModel
                 IsNoRecord = false;
                 return;
             }
-            if (PageNo == 0 || value != _statusValue)
-            {
-                _filter = filter;
-                _statusValue = value;
-                PageNo = 0;
-                ItemTreshold = 1;
-            }
             LoadTaskList();
         }
 
         /// <summary>
-        /// Pull to refresh keeps the picked status.
-        /// </summary>
-        protected override void Reload()
-        {
-            LoadTaskData(_filter, _statusValue);
-        }
-
-        /// <summary>
-        /// One page of the user's tasks with the current filters, ready for the list, or null when
-        /// the call failed (the reason is shown).
+        /// One page of the user's tasks with the current filters, or null when the call failed
+        /// (the reason is shown).
         /// </summary>
         protected override async Task<List<MyTask>> GetTaskPage(int pageNo)
         {
@@ -233,13 +225,9 @@ namespace GarteTia.ViewModel
             var url = Constants.MyTaskListUrl + "?Status=" + _statusValue + "&StartDate=" + startDay + "&EndDate=" + endDay
                 + "&PageNo=" + pageNo + "&PageSize=" + PageSize;
             var response = await Api_Service.CallApi(HttpMethod.Get, url, null, true);
-            if (response == null)
-            {
-                return null;
-            }
             if (!response.Success)
             {
-                ShowToast(response.Error ?? Constants.SomethingWentWrongMsg);
+                ShowToast(response.Error);
                 return null;
             }
             var myTasks = Api_Service.ConvertResult<MyTaskListResponseModel>(response.Result);
@@ -252,12 +240,7 @@ namespace GarteTia.ViewModel
                 ShowToast(myTasks.Message);
                 return null;
             }
-            var items = myTasks.Data ?? new List<MyTask>();
-            foreach (var item in items)
-            {
-                SetStatus(item);
-            }
-            return items;
+            return myTasks.Data ?? new List<MyTask>();
         }
 
         /// <summary>
@@ -270,38 +253,6 @@ namespace GarteTia.ViewModel
                 return day.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
             }
             return string.Empty;
-        }
-
-        /// <summary>
-        /// Names and colours the row by its status; only a rejected task shows the info icon.
-        /// </summary>
-        private static void SetStatus(MyTask task)
-        {
-            task.IsInfoVisible = false;
-            switch (task.Status)
-            {
-                case 1:
-                    task.TaskStatus = "In-Review";
-                    task.StatusColor = Constants.AppOrangeColor;
-                    break;
-                case 2:
-                    task.TaskStatus = "Completed";
-                    task.StatusColor = Constants.AppGreenColor;
-                    break;
-                case 3:
-                    task.TaskStatus = "Rejected";
-                    task.StatusColor = Constants.AppRedColor;
-                    task.IsInfoVisible = true;
-                    break;
-                case 4:
-                    task.TaskStatus = "In-Progress";
-                    task.StatusColor = Color.Yellow;
-                    break;
-                case 5:
-                    task.TaskStatus = "Expired";
-                    task.StatusColor = Constants.Gray;
-                    break;
-            }
         }
         #endregion
     }

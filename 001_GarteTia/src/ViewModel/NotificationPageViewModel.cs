@@ -15,22 +15,13 @@ namespace GarteTia.ViewModel
     public class NotificationPageViewModel : BaseViewModel
     {
         #region Private Properties
-        private ObservableCollection<NotificationItem> _notificationLists;
         private bool _isEmptyNotificationVisible;
         private bool _isGuestViewVisible;
         private bool _isListRefreshing;
         #endregion
 
         #region Public Properties
-        public ObservableCollection<NotificationItem> NotificationLists
-        {
-            get => _notificationLists;
-            set
-            {
-                _notificationLists = value;
-                OnPropertyChanged(nameof(NotificationLists));
-            }
-        }
+        public ObservableCollection<NotificationItem> NotificationLists { get; } = new ObservableCollection<NotificationItem>();
 
         public bool IsEmptyNotificationVisible
         {
@@ -66,14 +57,9 @@ namespace GarteTia.ViewModel
         #region Constructors
         public NotificationPageViewModel()
         {
-            NotificationLists = new ObservableCollection<NotificationItem>();
-            if (string.IsNullOrEmpty(App.Token))
+            IsGuestViewVisible = string.IsNullOrEmpty(App.Token);
+            if (!IsGuestViewVisible)
             {
-                IsGuestViewVisible = true;
-            }
-            else
-            {
-                IsGuestViewVisible = false;
                 LoadNotifications();
             }
         }
@@ -105,13 +91,9 @@ namespace GarteTia.ViewModel
                 IsShimmerViewVisible = true;
                 IsEmptyNotificationVisible = false;
                 var response = await Api_Service.CallApi(HttpMethod.Get, Constants.NotificationListUrl, null, true);
-                if (response == null)
-                {
-                    return;
-                }
                 if (!response.Success)
                 {
-                    ShowToast(response.Error ?? Constants.SomethingWentWrongMsg);
+                    ShowToast(response.Error);
                     return;
                 }
                 var notifications = Api_Service.ConvertResult<NotificationListResponseModel>(response.Result);

@@ -14,13 +14,9 @@ namespace GarteTia.ViewModel
     public abstract class PagedListViewModel<T> : BaseViewModel
     {
         #region Private Properties
-        private int _pageNo;
-        private int _pageSize;
-        private int _itemTreshold;
         private bool _isLoading;
         private bool _isNoRecord;
         private bool _isListRefreshing;
-        private InfiniteScrollCollection<T> _taskList;
         /// <summary>
         /// Grows each time the list starts over, so a page that arrives for an older list is dropped.
         /// </summary>
@@ -31,38 +27,14 @@ namespace GarteTia.ViewModel
         /// <summary>
         /// Pages loaded so far; 0 starts the list over.
         /// </summary>
-        public int PageNo
-        {
-            get => _pageNo;
-            set
-            {
-                _pageNo = value;
-                OnPropertyChanged(nameof(PageNo));
-            }
-        }
+        public int PageNo { get; set; }
 
-        public int PageSize
-        {
-            get => _pageSize;
-            set
-            {
-                _pageSize = value;
-                OnPropertyChanged(nameof(PageSize));
-            }
-        }
+        public int PageSize { get; set; } = 10;
 
         /// <summary>
         /// Positive while more pages may follow; -1 once a page came back short.
         /// </summary>
-        public int ItemTreshold
-        {
-            get => _itemTreshold;
-            set
-            {
-                _itemTreshold = value;
-                OnPropertyChanged(nameof(ItemTreshold));
-            }
-        }
+        public int ItemTreshold { get; set; }
 
         public bool IsLoading
         {
@@ -94,22 +66,12 @@ namespace GarteTia.ViewModel
             }
         }
 
-        public InfiniteScrollCollection<T> TaskList
-        {
-            get => _taskList;
-            set
-            {
-                _taskList = value;
-                OnPropertyChanged(nameof(TaskList));
-            }
-        }
+        public InfiniteScrollCollection<T> TaskList { get; }
         #endregion
 
         #region Constructors
         protected PagedListViewModel()
         {
-            PageSize = 10;
-            ItemTreshold = 1;
             TaskList = new InfiniteScrollCollection<T>
             {
                 OnLoadMore = LoadMoreTasks,
@@ -127,7 +89,6 @@ namespace GarteTia.ViewModel
                 {
                     IsListRefreshing = false;
                     PageNo = 0;
-                    ItemTreshold = 1;
                     Reload();
                 });
             }
@@ -154,6 +115,7 @@ namespace GarteTia.ViewModel
                 if (PageNo == 0)
                 {
                     version = ++_listVersion;
+                    ItemTreshold = 1;
                     TaskList.Clear();
                     IsNoRecord = false;
                     IsShimmerViewVisible = true;

@@ -29,9 +29,6 @@ namespace GarteTia.ViewModel
         private const int ImageRowHeight = 100;
         private const int ImagesPerRow = 3;
         private readonly long _taskId;
-        private ObservableCollection<MediaFile> _media;
-        private double _heightRequestOfImages;
-        private bool _imageViewVisibility;
         private bool _isImageValidationVisible;
         private bool _isRemarkValidationVisible;
         private string _remarks;
@@ -42,35 +39,11 @@ namespace GarteTia.ViewModel
         #endregion
 
         #region Public Properties
-        public ObservableCollection<MediaFile> Media
-        {
-            get => _media;
-            set
-            {
-                _media = value;
-                OnPropertyChanged(nameof(Media));
-            }
-        }
+        public ObservableCollection<MediaFile> Media { get; } = new ObservableCollection<MediaFile>();
 
-        public double HeightRequestOfImages
-        {
-            get => _heightRequestOfImages;
-            set
-            {
-                _heightRequestOfImages = value;
-                OnPropertyChanged(nameof(HeightRequestOfImages));
-            }
-        }
+        public double HeightRequestOfImages => (Media.Count + ImagesPerRow - 1) / ImagesPerRow * ImageRowHeight;
 
-        public bool ImageViewVisibility
-        {
-            get => _imageViewVisibility;
-            set
-            {
-                _imageViewVisibility = value;
-                OnPropertyChanged(nameof(ImageViewVisibility));
-            }
-        }
+        public bool ImageViewVisibility => Media.Count > 0;
 
         public bool IsImageValidationVisible
         {
@@ -108,15 +81,17 @@ namespace GarteTia.ViewModel
         {
             _taskId = taskId;
             Remarks = string.Empty;
-            Media = new ObservableCollection<MediaFile>();
-            Media.CollectionChanged += (sender, e) => UpdateImageView();
-            UpdateImageView();
+            Media.CollectionChanged += (sender, e) =>
+            {
+                OnPropertyChanged(nameof(HeightRequestOfImages));
+                OnPropertyChanged(nameof(ImageViewVisibility));
+            };
         }
         #endregion
 
         #region Commands
         /// <summary>
-        /// Adds the images picked on the phone; one already added is not added twice.
+        /// Adds the images picked on the phone.
         /// </summary>
         public ICommand SelectImagesCommand
         {
@@ -126,16 +101,7 @@ namespace GarteTia.ViewModel
                 {
                     try
                     {
-                        if (App.MultiPicker == null)
-                        {
-                            return;
-                        }
-                        var picked = await App.MultiPicker.PickPhotosAsync();
-                        if (picked == null)
-                        {
-                            return;
-                        }
-                        foreach (var file in picked.Where(file => file != null && !Media.Any(m => m.Path == file.Path)))
+                        foreach (var file in await App.MultiPicker.PickPhotosAsync())
                         {
                             Media.Add(file);
                         }
@@ -214,29 +180,16 @@ namespace GarteTia.ViewModel
         #endregion
 
         #region Methods
-        private void UpdateImageView()
-        {
-            var rows = (Media.Count + ImagesPerRow - 1) / ImagesPerRow;
-            HeightRequestOfImages = rows * ImageRowHeight;
-            ImageViewVisibility = Media.Count > 0;
-        }
-
         /// <summary>
-        /// The completion with today's date, the remarks and each picked image (App.ImageList) as
-        /// base64.
+        /// The completion with today's date, the remarks and each picked image as base64.
         /// </summary>
         private CompleteTaskRequestModel CreateCompleteRequest()
         {
-            App.ImageList.Clear();
-            foreach (var file in Media)
-            {
-                App.ImageList.Add(File.ReadAllBytes(file.Path));
-            }
             CompleteTaskRequestModel model = new CompleteTaskRequestModel();
             model.taskId = _taskId;
             model.SubmittedDate = DateTime.Now.ToString("yyyy-MM-dd");
             model.Remarks = Remarks.Trim();
-            model.Images = App.ImageList.Select(Convert.ToBase64String).ToList();
+            model.Images = Media.Select(file => Convert.ToBase64String(File.ReadAllBytes(file.Path))).ToList();
             return model;
         }
 
@@ -260,13 +213,9 @@ namespace GarteTia.ViewModel
                 }
                 UserDialogs.Instance.ShowLoading("");
                 var response = await Api_Service.CallApi(HttpMethod.Put, Constants.CompleteTaskUrl, JsonConvert.SerializeObject(CreateCompleteRequest()), true);
-                if (response == null)
-                {
-                    return;
-                }
                 if (!response.Success)
                 {
-                    ShowToast(response.Error ?? Constants.SomethingWentWrongMsg);
+                    ShowToast(response.Error);
                     return;
                 }
                 var completeTask = Api_Service.ConvertResult<AssignedTaskResponseModel>(response.Result);
@@ -277,7 +226,6 @@ namespace GarteTia.ViewModel
                 if (completeTask.Success)
                 {
                     UserDialogs.Instance.HideLoading();
-                    App.ImageList.Clear();
                     await PopupNavigation.Instance.PushAsync(new SuccessMessagePopup(2));
                     await Task.Delay(2000);
                     await PopupNavigation.Instance.PopAsync();

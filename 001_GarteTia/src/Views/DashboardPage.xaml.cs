@@ -70,7 +70,7 @@ namespace GarteTia.Views
         {
             try
             {
-                var result = await Api_Service.CallApi(HttpMethod.Get, Constants.GetReward, null, true);
+                var result = await Api_Service.CallApi(HttpMethod.Get, Constants.GetReward);
                 if (result.Success)
                 {
                     var getEarning = Api_Service.ConvertResult<RewardListResponseModel>(result);

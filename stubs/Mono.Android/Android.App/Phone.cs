@@ -19,15 +19,14 @@ namespace Android.App
 
         private static Activity shown;
 
-        public static TActivity Launch<TActivity>() where TActivity : Activity, new()
+        public static void Launch<TActivity>() where TActivity : Activity, new()
         {
-            return OnMainThread(() =>
+            OnMainThread(() =>
             {
                 var activity = new TActivity();
                 activity.PerformCreate(null);
                 activity.PerformStart();
                 shown = activity;
-                return activity;
             });
         }
 

@@ -18,17 +18,11 @@ namespace Android.Content
             Action = action;
         }
 
-        public string Action { get; private set; }
+        public string Action { get; }
         public string Type { get; private set; }
         public Bundle Extras { get; private set; }
         public Android.Net.Uri Data { get; internal set; }
         public ClipData ClipData { get; internal set; }
-
-        public Intent SetAction(string action)
-        {
-            Action = action;
-            return this;
-        }
 
         public Intent SetType(string type)
         {

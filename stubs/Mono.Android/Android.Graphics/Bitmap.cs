@@ -12,19 +12,15 @@ namespace Android.Graphics
         internal Bitmap(SKBitmap pixels)
         {
             this.pixels = pixels;
-            Width = pixels.Width;
-            Height = pixels.Height;
         }
 
         public enum CompressFormat
         {
-            Jpeg,
-            Png,
-            Webp
+            Jpeg
         }
 
-        public int Width { get; }
-        public int Height { get; }
+        public int Width => Pixels.Width;
+        public int Height => Pixels.Height;
 
         public static Bitmap CreateScaledBitmap(Bitmap src, int dstWidth, int dstHeight, bool filter)
         {
@@ -57,11 +53,8 @@ namespace Android.Graphics
 
         public bool Compress(CompressFormat format, int quality, Stream stream)
         {
-            var encoded = format == CompressFormat.Jpeg ? SKEncodedImageFormat.Jpeg
-                : format == CompressFormat.Png ? SKEncodedImageFormat.Png : SKEncodedImageFormat.Webp;
-
             using (var image = SKImage.FromBitmap(Pixels))
-            using (var data = image.Encode(encoded, quality))
+            using (var data = image.Encode(SKEncodedImageFormat.Jpeg, quality))
             {
                 data.SaveTo(stream);
             }

@@ -9,10 +9,5 @@ namespace Android.Net
         }
 
         public string Path { get; }
-
-        public override string ToString()
-        {
-            return new System.Uri(System.IO.Path.GetFullPath(Path)).AbsoluteUri;
-        }
     }
 }

@@ -23,8 +23,6 @@ namespace Android.Views
         {
         }
 
-        public int ChildCount => children.Count;
-
         public View GetChildAt(int index)
         {
             return index >= 0 && index < children.Count ? children[index] : null;

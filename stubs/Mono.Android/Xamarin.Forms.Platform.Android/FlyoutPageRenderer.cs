@@ -9,7 +9,6 @@ namespace Xamarin.Forms.Platform.Android
 {
     public interface IVisualElementRenderer
     {
-        VisualElement Element { get; }
         AView View { get; }
         void SetElement(VisualElement element);
     }
@@ -18,19 +17,18 @@ namespace Xamarin.Forms.Platform.Android
     public class FlyoutPageRenderer : DrawerLayout, IVisualElementRenderer
     {
         private ViewGroup _flyoutLayout;
+        private VisualElement _element;
 
         public FlyoutPageRenderer(Context context) : base(context)
         {
         }
 
-        public VisualElement Element { get; private set; }
-
         AView IVisualElementRenderer.View => this;
 
         void IVisualElementRenderer.SetElement(VisualElement element)
         {
-            var oldElement = Element;
-            Element = element;
+            var oldElement = _element;
+            _element = element;
             OnElementChanged(oldElement, element);
         }
 

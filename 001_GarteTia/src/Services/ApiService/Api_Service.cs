@@ -27,7 +27,7 @@ namespace GarteTia.Services.ApiService
         /// Calls the backend at Constants.BaseUrl + url, with the bearer App.Token when isAuthorized
         /// and signed in. Never throws: a failed call comes back with Success false and Error set.
         /// </summary>
-        public static async Task<ApiResponse> CallApi(HttpMethod method, string url, string json = null, bool isAuthorized = false)
+        public static async Task<ApiResponse> CallApi(HttpMethod method, string url, string json = null, bool isAuthorized = true)
         {
             var apiResponse = new ApiResponse();
             try

@@ -76,6 +76,7 @@ namespace GarteTia.Tests
             Shows<LoginPage>();
             Screen.Tap("Don't have an account? Sign Up");
             Shows<RegisterPage>();
+            Assert.Empty(Screen.Texts().Intersect(new[] { Constants.PhoneNoValidationMsg, Constants.PasswordValMsg }));
             Screen.Type("Full Name", name);
             Screen.Type("Phone Number", phone);
             Screen.Type("Email Address", email);

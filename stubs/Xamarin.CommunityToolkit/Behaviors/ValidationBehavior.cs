@@ -18,7 +18,7 @@ namespace Xamarin.CommunityToolkit.Behaviors
     public abstract class ValidationBehavior : Behavior<InputView>
     {
         public static readonly BindableProperty IsValidProperty =
-            BindableProperty.Create(nameof(IsValid), typeof(bool), typeof(ValidationBehavior), true, BindingMode.TwoWay);
+            BindableProperty.Create(nameof(IsValid), typeof(bool), typeof(ValidationBehavior), true, BindingMode.OneWayToSource);
 
         private InputView _view;
         private ViewBindingContext _bindingContext;

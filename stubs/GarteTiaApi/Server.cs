@@ -91,7 +91,7 @@ namespace GarteTiaApi
 
             app.MapGet("/api/Notification/GetNotifications", (HttpContext c, Store s) => Authorized(c, s, u => s.GetNotifications(u)));
 
-            var avatar = Png.Avatar("#9E9E9E", 128);
+            var avatar = Png.Disc("#9E9E9E", 128);
             app.MapGet("/avatar.png", () => Results.Bytes(avatar, "image/png"));
             app.MapGet("/Image/Files/{name}", (Store s, string name) =>
             {

@@ -1,6 +1,7 @@
 // The host's part of a start: the phone launches MainActivity, as its launcher would, and shows what the first screen
 // says. Lines on standard input are what the person at the phone then does (`help` lists them).
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Threading;
 using GarteTia.Droid;
@@ -11,7 +12,7 @@ namespace GarteTia.Phone
 {
     public static class Program
     {
-        const string Help = "tap TEXT | press IMAGE | type PLACEHOLDER = TEXT | answer BUTTON | pick FILE... | photo FILE | "
+        const string Help = "tap TEXT | press IMAGE | type PLACEHOLDER = TEXT | answer BUTTON | date YYYY-MM-DD | pick FILE... | photo FILE | "
             + "sms TEXT | notification TITLE | facebook EMAIL | google EMAIL | menu INDEX | scroll | refresh | back | show | quit";
 
         public static void Main()
@@ -51,6 +52,7 @@ namespace GarteTia.Phone
                     Screen.Type(parts[0], parts[1]);
                     break;
                 case "answer": DialogAnswers.Enqueue(rest); break;
+                case "date": DateAnswers.Enqueue(DateTime.ParseExact(rest, "yyyy-MM-dd", CultureInfo.InvariantCulture)); break;
                 case "pick": PickedFiles.AddRange(rest.Split(' ', StringSplitOptions.RemoveEmptyEntries)); break;
                 case "photo": Xamarin.Essentials.Phone.NextPhoto = rest; break;
                 case "sms": ReceiveSms(rest); break;

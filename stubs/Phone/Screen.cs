@@ -76,6 +76,8 @@ namespace GarteTia.Phone
                     return string.IsNullOrEmpty(editor.Text) ? editor.Placeholder : editor.Text;
                 case Button button:
                     return button.Text;
+                case DatePicker picker:
+                    return picker.Date.ToString(picker.Format);
                 case Page page:
                     return page.Title;
                 default:

@@ -45,6 +45,7 @@ namespace GarteTia.Tests
             Android.App.Phone.DialogAnswers.Clear();
             Android.App.Phone.Dialogs.Clear();
             Android.App.Phone.PickedFiles.Clear();
+            Android.App.Phone.DateAnswers.Clear();
             Acr.UserDialogs.Phone.Toasts.Clear();
             Plugin.FacebookClient.Phone.Account = null;
             Plugin.GoogleClient.Phone.Account = null;

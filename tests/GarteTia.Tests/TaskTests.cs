@@ -185,11 +185,16 @@ namespace GarteTia.Tests
         public void DateRangeListsTheTasksStartedWithinIt()
         {
             var list = OpenMyTasks();
+            Screen.Tap("End date");
+            Until(() => Android.App.Phone.Dialogs.Any(d => d.Contains("Please select start date first")), "the start date first");
 
             PickDate("Start date", DateTime.Today.AddDays(-9));
             PickDate("End date", DateTime.Today.AddDays(-1));
-
             Until(() => Items<MyTask>(list).Select(t => t.Id).SequenceEqual(new long[] { 101, 102, 104 }), "the tasks started in the range");
+
+            Screen.Tap(DateTime.Today.AddDays(-1).ToString("dd/MM/yyyy"));
+            Until(() => !Screen.Find<DatePicker>(DateTime.Today.AddDays(-1).ToString("dd/MM/yyyy")).IsFocused, "the cancelled dialog");
+            Until(() => Items<MyTask>(list).Select(t => t.Id).SequenceEqual(new long[] { 101, 102, 104 }), "the same tasks");
         }
 
         [Fact]
@@ -335,15 +340,8 @@ namespace GarteTia.Tests
 
         private static void PickDate(string field, DateTime day)
         {
-            var entry = Screen.Find<Entry>(field);
-            Screen.Tap(entry);
-            var picker = Screen.Visible(entry.Parent).OfType<DatePicker>().Single();
-            OnPhone(() =>
-            {
-                picker.SetValue(VisualElement.IsFocusedPropertyKey, true);
-                picker.Date = day;
-                picker.SetValue(VisualElement.IsFocusedPropertyKey, false);
-            });
+            Android.App.Phone.DateAnswers.Enqueue(day);
+            Screen.Tap(field);
         }
 
         private static List<T> Items<T>(ListView list)

@@ -1,4 +1,4 @@
-// Stand-in for the phone itself: what the person at the phone gives (dialog answers, picked files, texts) and the phone's part in starting an app.
+// Stand-in for the phone itself: what the person at the phone gives (dialog answers, dates, picked files, texts) and the phone's part in starting an app.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -16,6 +16,7 @@ namespace Android.App
         public static Queue<string> DialogAnswers = new Queue<string>();
         public static List<string> Dialogs = new List<string>();
         public static List<string> PickedFiles = new List<string>();
+        public static Queue<DateTime> DateAnswers = new Queue<DateTime>();
 
         private static Activity shown;
 

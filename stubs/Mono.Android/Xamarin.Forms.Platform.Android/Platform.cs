@@ -32,6 +32,7 @@ namespace Xamarin.Forms.Platform.Android
                     Refresh();
                 }
             };
+            application.DescendantAdded += (sender, e) => DatePickerDialog.Attach(e.Element);
         }
 
         public static IVisualElementRenderer GetRenderer(VisualElement element)

@@ -12,8 +12,8 @@ namespace GarteTia.Phone
 {
     public static class Program
     {
-        const string Help = "tap TEXT | press IMAGE | type PLACEHOLDER = TEXT | answer BUTTON | date YYYY-MM-DD | pick FILE... | photo FILE | "
-            + "sms TEXT | notification TITLE | facebook EMAIL | google EMAIL | menu INDEX | scroll | refresh | back | show | quit";
+        const string Help = "tap TEXT | press IMAGE | type PLACEHOLDER = TEXT (emptied, then key by key) | answer BUTTON | date YYYY-MM-DD | "
+            + "pick FILE... | photo FILE | sms TEXT | notification TITLE | facebook EMAIL | google EMAIL | menu INDEX | scroll | refresh | back | show | quit";
 
         public static void Main()
         {

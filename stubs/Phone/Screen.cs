@@ -1,5 +1,6 @@
 // The phone's screen, standing in for the device's display and touch: it shows the top page (a popup over the
-// application's page), lists the texts a person sees, and sends the taps, clicks and typing a person makes.
+// application's page), lists the texts a person sees, and sends the taps, clicks and typing a person makes (typing
+// empties the field, then enters the text key by key).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -105,7 +106,14 @@ namespace GarteTia.Phone
         public static void Type(string placeholder, string text)
         {
             var entry = Visible().OfType<InputView>().First(e => (e as Entry)?.Placeholder == placeholder || (e as Editor)?.Placeholder == placeholder);
-            OnMainThread(() => entry.Text = text);
+            if (!string.IsNullOrEmpty(entry.Text))
+            {
+                OnMainThread(() => entry.Text = "");
+            }
+            foreach (var key in text)
+            {
+                OnMainThread(() => entry.Text = (entry.Text ?? "") + key);
+            }
         }
 
         public static void Tap(string text)

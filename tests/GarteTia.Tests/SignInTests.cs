@@ -90,13 +90,17 @@ namespace GarteTia.Tests
         [Fact]
         public void RegisterShowsThePasswordFormatAndSignsUpANewPerson()
         {
-            FillRegister("Priya", "9123456789", "priya@example.com", "Secret@123", "DEMO2024");
+            FillRegister("Priya", "9123456789", "priya@example.com", "secret12", "DEMO2024");
+            Screen.Tap("Sign Up");
+            Toasted(Constants.AllFieldsValidationMsg);
+            ShowsText(Constants.PasswordValMsg);
             Screen.Press("info.png");
             Shows<ChnagePasswordValidationPopup>();
             ShowsText("Passwords must have at least one uppercase('A'-'Z')");
             Screen.Press("close");
             Shows<RegisterPage>();
 
+            Screen.Type("Create Password", "Secret@123");
             Screen.Tap("Sign Up");
 
             Shows<HomePage>();

@@ -107,6 +107,7 @@ namespace GarteTia
                 if (result == null)
                 {
                     DeviceToken = string.Empty;
+                    return;
                 }
                 DeviceToken = result.PlayerId.ToString();
 

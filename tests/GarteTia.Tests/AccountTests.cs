@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using FFImageLoading.Forms;
+using GarteTia.ConstantHelper;
 using GarteTia.CustomControl;
 using GarteTia.Phone;
 using GarteTia.Views;
@@ -112,6 +113,22 @@ namespace GarteTia.Tests
         }
 
         [Fact]
+        public void ARefusedRedeemSaysWhyAndLeavesTheClaimedListOpen()
+        {
+            SignedIn();
+            Open("Rewards");
+            Loaded();
+            ShowsText("250");
+            Store.FindByEmail(DemoEmail).Points = 50;
+
+            Screen.Tap(Screen.Find<Label>("Redeem Now", Row("Paytm Rs.50")));
+
+            Toasted("You don't have enough points to redeem this reward");
+            Screen.Tap("Claimed");
+            Row("Pending");
+        }
+
+        [Fact]
         public void OffersAreRedeemableOnlyWhenThePointsCoverThemAndNotExpired()
         {
             Store.FindByEmail(DemoEmail).Points = 100;
@@ -196,6 +213,28 @@ namespace GarteTia.Tests
             Assert.Contains("Please enter a valid 10-digit phone number", Screen.Texts());
             Assert.Contains("Save Changes", Screen.Texts());
             Assert.Equal("9876543210", Store.FindByEmail(DemoEmail).PhoneNumber);
+        }
+
+        [Fact]
+        public void AProfileSaveThatFailsSaysSoAndCanBeTriedAgain()
+        {
+            Store.FindByEmail(DemoEmail).UserImage = "";
+            SignedIn();
+            Open("My Profile");
+            ShowsText(DemoEmail);
+            Screen.Tap("EDIT PROFILE");
+            var avatar = Environment.GetEnvironmentVariable("GARTETIA_AVATAR");
+            Environment.SetEnvironmentVariable("GARTETIA_AVATAR", Server.BaseUrl(Backend) + "missing.png");
+
+            Screen.Type("Phone Number", "9123456780");
+            Screen.Tap("Save Changes");
+            Toasted(Constants.SomethingWentWrongMsg);
+            Assert.Equal("9876543210", Store.FindByEmail(DemoEmail).PhoneNumber);
+
+            Environment.SetEnvironmentVariable("GARTETIA_AVATAR", avatar);
+            Screen.Tap("Save Changes");
+            ShowsText("Profile updated successfully");
+            Assert.Equal("9123456780", Store.FindByEmail(DemoEmail).PhoneNumber);
         }
 
         [Fact]

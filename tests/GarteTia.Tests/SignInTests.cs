@@ -90,7 +90,7 @@ namespace GarteTia.Tests
         [Fact]
         public void RegisterShowsThePasswordFormatAndSignsUpANewPerson()
         {
-            FillRegister("Priya", "9123456789", "priya@example.com", "secret12", "DEMO2024");
+            FillRegister("Priya Nair", "9123456789", "priya@example.com", "secret12", "DEMO2024");
             Screen.Tap("Sign Up");
             Toasted(Constants.AllFieldsValidationMsg);
             ShowsText(Constants.PasswordValMsg);
@@ -105,8 +105,24 @@ namespace GarteTia.Tests
 
             Shows<HomePage>();
             var user = Store.UserForToken(App.Token);
-            Assert.Equal(("Priya", "priya@example.com", "9123456789", "DEMO2024"), (user.FullName, user.EmailAddress, user.PhoneNumber, user.ReferredBy));
+            Assert.Equal(("Priya Nair", "priya@example.com", "9123456789", "DEMO2024"), (user.FullName, user.EmailAddress, user.PhoneNumber, user.ReferredBy));
             Assert.Contains("priya@example.com", Session);
+        }
+
+        [Fact]
+        public void RegisterTakesAnEmailAndPasswordPastedOverARefusedOne()
+        {
+            FillRegister("Priya", "9123456789", "", "secret12");
+            Screen.Tap("Sign Up");
+            Toasted(Constants.AllFieldsValidationMsg);
+            ShowsText(Constants.EmailValidationMsg);
+
+            OnPhone(() => Screen.Find<Entry>("Email Address").Text = "priya@example.com");
+            OnPhone(() => Screen.Find<Entry>("Create Password").Text = "Secret@123");
+            Screen.Tap("Sign Up");
+
+            Shows<HomePage>();
+            Assert.Equal("priya@example.com", Store.UserForToken(App.Token).EmailAddress);
         }
 
         [Theory]

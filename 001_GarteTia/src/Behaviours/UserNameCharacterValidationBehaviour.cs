@@ -4,8 +4,8 @@ using Xamarin.Forms;
 namespace GarteTia.Behaviours
 {
     /// <summary>
-    /// Keeps only the letters A-Z and a-z in the entry, the characters a user's name may hold
-    /// (the register page checks the name against ^[a-zA-Z]+$).
+    /// Keeps only the letters A-Z and a-z and spaces in the entry, the characters a user's name may
+    /// hold (the register page checks the name against ^[a-zA-Z ]+$).
     /// </summary>
     public class UserNameCharacterValidationBehaviour : Behavior<Entry>
     {
@@ -37,7 +37,7 @@ namespace GarteTia.Behaviours
 
         private static bool IsNameCharacter(char c)
         {
-            return (c >= 'a' && c <= 'z') || (c >= 'A' && c <= 'Z');
+            return (c >= 'a' && c <= 'z') || (c >= 'A' && c <= 'Z') || c == ' ';
         }
     }
 }

@@ -624,6 +624,10 @@ namespace GarteTia.ViewModel
                     }
                     return;
                 }
+                else
+                {
+                    UserDialogs.Instance.Toast(Constants.SomethingWentWrongMsg);
+                }
             }
             catch (Exception e2)
             {

@@ -68,12 +68,10 @@ namespace GarteTia.ViewModel
                 // shown.
                 if (!IsPhoneNumberValid)
                 {
+                    // The button stays disabled until UpdateProfile turns it back on.
+                    IsEditProfileEnable = false;
                     // Update the profile
                     UpdateProfile();
-                    // This line runs as soon as UpdateProfile reaches its first await, before the
-                    // request finishes. The button stays disabled until UpdateProfile turns it
-                    // back on.
-                    IsEditProfileEnable = false;
                 }
             }
             else
@@ -200,7 +198,7 @@ namespace GarteTia.ViewModel
                 strBase64.Append(Convert.ToBase64String(resultDetailBytes, 0, resultDetailBytes.Length));
                 data.UserImage = strBase64.ToString();
             }
-            else if (PhotoPath.StartsWith("http:"))
+            else if (PhotoPath.StartsWith("http:") || PhotoPath.StartsWith("https:"))
             {
                 StringBuilder strBase64 = new StringBuilder();
                 byte[] resultDetailBytes = GetImage(PhotoPath);
@@ -232,10 +230,11 @@ namespace GarteTia.ViewModel
 
                 using (BinaryReader br = new BinaryReader(stream))
                 {
-                    // The whole body is read in one call sized from Content-Length. ReadBytes
-                    // returns fewer bytes if the stream ends early.
+                    // The whole body is read in one call sized from Content-Length, or to its end
+                    // when the length is not given. ReadBytes returns fewer bytes if the stream
+                    // ends early.
                     int len = (int)(response.ContentLength);
-                    buf = br.ReadBytes(len);
+                    buf = len < 0 ? ConvertToByteArray(stream) : br.ReadBytes(len);
                     br.Close();
                 }
 
@@ -314,11 +313,11 @@ namespace GarteTia.ViewModel
                         if (resp.Success)
                         {
                             AssignedTaskResponseModel response = Api_Service.ConvertResult<AssignedTaskResponseModel>(resp.Result);
-                            // Returning here, or on resp.Success false, leaves
-                            // IsTaskSubmitedSuccessfully false and IsEditProfileEnable false, so
-                            // later saves do nothing.
                             if (response == null)
                             {
+                                UserDialogs.Instance.Toast(Constants.SomethingWentWrongMsg);
+                                IsTaskSubmitedSuccessfully = true;
+                                IsEditProfileEnable = true;
                                 return;
                             }
                             if (response.Success)
@@ -356,6 +355,12 @@ namespace GarteTia.ViewModel
                                 IsTaskSubmitedSuccessfully = true;
                             }
                         }
+                        else
+                        {
+                            UserDialogs.Instance.Toast(Constants.SomethingWentWrongMsg);
+                            IsEditProfileEnable = true;
+                            IsTaskSubmitedSuccessfully = true;
+                        }
                     }
                     else
                     {
@@ -368,6 +373,9 @@ namespace GarteTia.ViewModel
             catch (Exception ex)
             {
                 Console.WriteLine(ex.Message);
+                UserDialogs.Instance.Toast(Constants.SomethingWentWrongMsg);
+                IsTaskSubmitedSuccessfully = true;
+                IsEditProfileEnable = true;
             }
             finally
             {

@@ -167,7 +167,7 @@ namespace GarteTia.ViewModel
         {
             IsPasswordValid = true;
             IsFullNameValid = true;
-            IsPasswordValid = false;
+            IsPhoneNoValid = true;
             IsEmailValid = true;
         }
         #endregion
@@ -347,9 +347,7 @@ namespace GarteTia.ViewModel
                 isValid = false;
             }
 
-            // As with the name, the email check only runs while IsEmailValid is still true from
-            // before.
-            if (IsEmailValid && !string.IsNullOrEmpty(this.EmailAddress))
+            if (!string.IsNullOrEmpty(this.EmailAddress))
             {
                 if (Regex.IsMatch(this.EmailAddress, @"\A(?:[a-z0-9!#$%&'*+/=?^_`{|}~-]+(?:\.[a-z0-9!#$%&'*+/=?^_`{|}~-]+)*@(?:[a-z0-9](?:[a-z0-9-]*[a-z0-9])?\.)+[a-z0-9](?:[a-z0-9-]*[a-z0-9])?)\Z", RegexOptions.IgnoreCase))
                 {
@@ -368,9 +366,7 @@ namespace GarteTia.ViewModel
                 isValid = false;
             }
 
-            // As with the name, the password check only runs while IsPasswordValid is still true
-            // from before.
-            if (IsPasswordValid && !string.IsNullOrEmpty(this.Password))
+            if (!string.IsNullOrEmpty(this.Password))
             {
                 // Five lookaheads from the start: at least 8 characters, a digit, a lowercase
                 // letter, an uppercase letter, and one of !*@#$%^&+=. For example, "Abcdef1!"

@@ -283,8 +283,9 @@ namespace GarteTia.ViewModel
 
         /// <summary>
         /// Posts the claim for RedeemRewardId. On success it tells other pages to refresh points
-        /// through the "RewardPoints" message and reloads the catalogue. Whatever the outcome, the
-        /// finally block hides the loader and reopens the IsBusy gate.
+        /// through the "RewardPoints" message and reloads the catalogue; otherwise it says why.
+        /// Whatever the outcome, the finally block hides the loader, reopens the IsBusy gate and
+        /// the Claimed button.
         /// </summary>
         public async void RedeemReward()
         {
@@ -306,17 +307,27 @@ namespace GarteTia.ViewModel
                         // successful claim even if the list flag was false before.
                         GetRewardData(true);
                     }
+                    else
+                    {
+                        UserDialogs.Instance.Toast(myRewardsClaimResponse.Message);
+                    }
+                }
+                else
+                {
+                    UserDialogs.Instance.Toast(Constants.SomethingWentWrongMsg);
                 }
             }
             catch (Exception ex)
             {
 
                 Console.WriteLine(ex.Message);
+                UserDialogs.Instance.Toast(Constants.SomethingWentWrongMsg);
             }
             finally
             {
                 HideLoader();
                 IsBusy = true;
+                IsClaimBtnEnable = true;
             }
 
         }
@@ -332,10 +343,10 @@ namespace GarteTia.ViewModel
             {
                 IsShimmerViewVisible = true;
                 CheckReward = _isClaimed;
-                // Clearing before the request means that if two loads overlap, both append to the
-                // same collection and items can appear twice.
                 RewardList.Clear();
                 var response = await Api_Service.CallApi(HttpMethod.Get, Constants.GetReward, null, true);
+                // Cleared again, so that of two loads that overlap only the last one's rows stay.
+                RewardList.Clear();
                 if (response.Success)
                 {
                     var reward = Api_Service.ConvertResult<RewardListResponseModel>(response);
@@ -438,12 +449,17 @@ namespace GarteTia.ViewModel
                         IsEmpltyTextVisible = true;
                     }
                 }
+                else
+                {
+                    UserDialogs.Instance.Toast(Constants.SomethingWentWrongMsg);
+                }
 
             }
             catch (Exception ex)
             {
 
                 Console.WriteLine(ex.Message);
+                UserDialogs.Instance.Toast(Constants.SomethingWentWrongMsg);
             }
             finally
             {

@@ -289,8 +289,7 @@ namespace GarteTia.ViewModel
             }
         }
         /// <summary>
-        /// Disables confirm until AssignTask succeeds. On failure it stays disabled for the rest of
-        /// this page's life.
+        /// Disables confirm until AssignTask has finished.
         /// </summary>
         public ICommand ConfrimButton
         {
@@ -467,6 +466,7 @@ namespace GarteTia.ViewModel
             finally
             {
                 UserDialogs.Instance.HideLoading();
+                IsConfrimEnable = true;
             }
         }
         /// <summary>
@@ -549,13 +549,12 @@ namespace GarteTia.ViewModel
                         TaskName = taskDetail.Data.TaskName;
                         ExpiryDate = taskDetail.Data.DueDate;
                         // Duration is treated as minutes. 60 or more is shown as hh:mm, so 90
-                        // becomes "01:30". Shorter durations keep the raw string. hh wraps past 24
-                        // hours, so 1500 minutes shows as "01:00". A non-numeric value throws into
-                        // the catch block.
+                        // becomes "01:30" and 1500 becomes "25:00". Shorter durations keep the raw
+                        // string. A non-numeric value throws into the catch block.
                         if (Convert.ToInt32(taskDetail.Data.Duration) >= 60)
                         {
                             TimeSpan ts = TimeSpan.FromMinutes(Convert.ToInt32(taskDetail.Data.Duration));
-                            string t = ts.ToString(@"hh\:mm");
+                            string t = $"{(int)ts.TotalHours:00}:{ts.Minutes:00}";
                             TaskTimeRequired = t;
                         }
                         else

@@ -30,7 +30,7 @@ namespace GarteTia.Views
 
         async void fullName_TextChanged(System.Object sender, Xamarin.Forms.TextChangedEventArgs e)
         {
-            bool isValid = Regex.IsMatch(e.NewTextValue, "^[a-zA-Z]+$");
+            bool isValid = Regex.IsMatch(e.NewTextValue, "^[a-zA-Z ]+$");
             if (isValid)
             {
                 ((CustomControl.CustomEntry)sender).Text = e.NewTextValue;

@@ -142,7 +142,7 @@ namespace GarteTia.ViewModel
 
         /// <summary>
         /// async void: exceptions are caught here, because nothing awaits this method. A failed
-        /// HTTP call (resp.Success false) leaves the popup open with no message.
+        /// HTTP call (resp.Success false) leaves the popup open with a message.
         /// </summary>
         private async void ChangePassword()
         {
@@ -167,6 +167,10 @@ namespace GarteTia.ViewModel
                             IsOldPasswordValid = false;
                         }
                     }
+                    else
+                    {
+                        UserDialogs.Instance.Toast(Constants.SomethingWentWrongMsg);
+                    }
                 }
                 else
                 {
@@ -177,7 +181,7 @@ namespace GarteTia.ViewModel
             catch (Exception ex)
             {
                 Console.WriteLine(ex.Message);
-
+                UserDialogs.Instance.Toast(Constants.SomethingWentWrongMsg);
             }
         }
 

@@ -278,14 +278,7 @@ namespace GarteTia.Views.DetailPages
             infiniteScroll.SetBinding(InfiniteScrollBehavior.IsLoadingMoreProperty, "IsLoading");
             tasklist.Behaviors.Add(infiniteScroll);
 
-            var itemTemplate = new DataTemplate();
-            var itemTemplateLoader = new TaskItemTemplate
-            {
-                parentValues = new object[] { itemTemplate, tasklist, contentGrid, contentFrame, rootGrid, this },
-                root = this
-            };
-            ((Xamarin.Forms.Internals.IDataTemplate)itemTemplate).LoadTemplate = itemTemplateLoader.LoadDataTemplate;
-            tasklist.ItemTemplate = itemTemplate;
+            tasklist.ItemTemplate = new DataTemplate(() => new TaskItemCell(this));
 
             var footer = new StackLayout
             {

@@ -2,8 +2,9 @@
 using System;
 using System.Collections.Generic;
 using Xamarin.Forms;
+using XF.Material.Forms.Models;
 
-namespace XF.Material.Forms.UI
+namespace XF.Material.Forms.Models
 {
     public class MaterialMenuResult
     {
@@ -14,7 +15,10 @@ namespace XF.Material.Forms.UI
 
         public int Index { get; }
     }
+}
 
+namespace XF.Material.Forms.UI
+{
     public class MenuSelectedEventArgs : EventArgs
     {
         public MenuSelectedEventArgs(MaterialMenuResult result)

@@ -1,4 +1,4 @@
-// Stand-in for Android.Content.BroadcastReceiver and the attributes that put a receiver in the manifest.
+// Stand-in for Android.Content.BroadcastReceiver and the attributes that put a receiver in the manifest (IntentFilterAttribute is in Android.App).
 using System;
 
 namespace Android.Content
@@ -15,7 +15,10 @@ namespace Android.Content
         public bool Exported { get; set; }
         public string Permission { get; set; }
     }
+}
 
+namespace Android.App
+{
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public sealed class IntentFilterAttribute : Attribute
     {

@@ -44,7 +44,7 @@ namespace GarteTia.Droid.Helpers
             var resizedBitmap = Bitmap.CreateScaledBitmap(originalImage, (int)width, (int)height, true);
 
             Bitmap rotatedBitmap = resizedBitmap;
-            byte[] array;
+            byte[] imageBytes;
 
             // Rotation happens after scaling, so 90 or 270 swaps the sides and 1200x900 becomes
             // 900x1200.
@@ -63,14 +63,14 @@ namespace GarteTia.Droid.Helpers
             using (MemoryStream stream = new MemoryStream())
             {
                 rotatedBitmap.Compress(Bitmap.CompressFormat.Jpeg, quality, stream);
-                array = stream.ToArray();
+                imageBytes = stream.ToArray();
             }
 
             originalImage?.Dispose();
             rotatedBitmap?.Dispose();
             GC.Collect();
 
-            return array;
+            return imageBytes;
         }
 
         /// <summary>

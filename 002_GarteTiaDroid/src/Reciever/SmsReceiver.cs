@@ -69,9 +69,7 @@ namespace GarteTia.Droid.Reciever
         {
             if (string.IsNullOrEmpty(text)) { return ""; }
 
-            var numericValue = Regex.Match(text, @"\d+").Value;
-
-            return numericValue;
+            return Regex.Match(text, @"\d+").Value;
         }
     }
 }

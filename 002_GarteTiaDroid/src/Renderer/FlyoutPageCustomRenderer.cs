@@ -23,10 +23,10 @@ namespace GarteTia.Droid.Renderer
             // The drawer panel sits in a private base-class field, read by reflection after the
             // base call has set it; if the field is renamed, GetField returns null and this
             // throws.
-            var flyoutLayout = GetType().BaseType.GetField("_flyoutLayout", BindingFlags.NonPublic | BindingFlags.Instance);
-            var flyoutLayoutHolder = (Android.Views.ViewGroup)flyoutLayout.GetValue(this);
+            var flyoutLayoutField = GetType().BaseType.GetField("_flyoutLayout", BindingFlags.NonPublic | BindingFlags.Instance);
+            var flyoutLayoutHolder = (Android.Views.ViewGroup)flyoutLayoutField.GetValue(this);
 
-            var originalLayout = new DrawerLayout.LayoutParams(flyoutLayoutHolder.LayoutParameters);
+            var drawerLayoutParams = new DrawerLayout.LayoutParams(flyoutLayoutHolder.LayoutParameters);
 
             var displayInfo = DeviceDisplay.MainDisplayInfo;
             var height = displayInfo.Height;
@@ -34,13 +34,13 @@ namespace GarteTia.Droid.Renderer
 
             // The drawer keeps 70% of the display width, e.g. 1080 px gives 324 px off and a 756
             // px drawer.
-            double per = (width / 100.0) * (30);
+            double uncoveredWidth = (width / 100.0) * 30;
 
-            originalLayout.Width = Convert.ToInt32(width) - Convert.ToInt32(per);
-            originalLayout.Height = Convert.ToInt32(height);
-            originalLayout.Gravity = (int)Android.Views.GravityFlags.Left;
+            drawerLayoutParams.Width = Convert.ToInt32(width) - Convert.ToInt32(uncoveredWidth);
+            drawerLayoutParams.Height = Convert.ToInt32(height);
+            drawerLayoutParams.Gravity = (int)Android.Views.GravityFlags.Left;
 
-            flyoutLayoutHolder.LayoutParameters = originalLayout;
+            flyoutLayoutHolder.LayoutParameters = drawerLayoutParams;
         }
     }
 }

@@ -9,16 +9,16 @@ namespace GarteTia.Views
     public partial class AboutPage : ContentPage
     {
 
-        AboutPageViewModel _aboutPage = new AboutPageViewModel();
+        AboutPageViewModel _aboutPageViewModel = new AboutPageViewModel();
         public AboutPage()
         {
             InitializeComponent();
-            BindingContext = _aboutPage;
+            BindingContext = _aboutPageViewModel;
         }
 
         protected override bool OnBackButtonPressed()
         {
-            _aboutPage.CmdNavigateToHome.Execute(false);
+            _aboutPageViewModel.CmdNavigateToHome.Execute(false);
             return true;
         }
 

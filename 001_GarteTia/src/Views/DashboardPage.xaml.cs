@@ -29,16 +29,16 @@ namespace GarteTia.Views
 
         }
         
-        public DashboardPage(int value)
+        public DashboardPage(int tabIndex)
         {
             InitializeComponent();
             
             this.BindingContext = vm;
-            if (value == 1)
+            if (tabIndex == 1)
             {
                 this.Detail = new Views.DetailPages.MyTasks();
             }
-            else if (value == 2)
+            else if (tabIndex == 2)
             {
                 this.Detail = new Views.DetailPages.NotificationPage();
             }

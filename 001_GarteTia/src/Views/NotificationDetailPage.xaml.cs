@@ -11,12 +11,12 @@ namespace GarteTia.Views
         /// <summary>
         /// Each page instance gets its own new view model.
         /// </summary>
-        NotificationDetailPageViewModel _notificationDetailPage = new NotificationDetailPageViewModel();
+        NotificationDetailPageViewModel _notificationDetailPageViewModel = new NotificationDetailPageViewModel();
         public NotificationDetailPage()
         {
             InitializeComponent();
             // The TaskDescription label binding in the XAML reads from this view model.
-            this.BindingContext = _notificationDetailPage;
+            this.BindingContext = _notificationDetailPageViewModel;
         }
     }
 }

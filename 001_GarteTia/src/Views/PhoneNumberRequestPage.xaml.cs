@@ -10,21 +10,21 @@ namespace GarteTia.Views
     public partial class PhoneNumberRequestPage : ContentPage
     {
         LoginPageViewModel _loginPageVM = new LoginPageViewModel();
-        public PhoneNumberRequestPage(string value)
+        public PhoneNumberRequestPage(string emailVerify)
         {
             InitializeComponent();
             BindingContext = _loginPageVM;
-            // A value of "0" hides the email entry and any other value shows it. EmailVerify
+            // "0" hides the email entry and any other value shows it. EmailVerify
             // receives the value either way.
-            if (value == "0")
+            if (emailVerify == "0")
             {
                 _loginPageVM.IsEmailVisible = false;
-                _loginPageVM.EmailVerify = value;
+                _loginPageVM.EmailVerify = emailVerify;
             }
             else
             {
                 _loginPageVM.IsEmailVisible = true;
-                _loginPageVM.EmailVerify = value;
+                _loginPageVM.EmailVerify = emailVerify;
             }
 
         }

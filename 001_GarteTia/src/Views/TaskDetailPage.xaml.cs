@@ -7,14 +7,14 @@ namespace GarteTia.Views
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class TaskDetailPage : ContentPage
     {
-	public TaskDetailPage(long taskId , int value)
+	public TaskDetailPage(long taskId , int showDetail)
 	{
 	    InitializeComponent();
 	    var viewmodel = new TaskDetailPageViewModel(taskId);
 	    BindingContext = viewmodel;
 	    // Set after BindingContext, so bound views pick up this value only through property-change
 	    // notification.
-	    viewmodel.ShowDetail= value;
+	    viewmodel.ShowDetail= showDetail;
 	    
 	}
     }

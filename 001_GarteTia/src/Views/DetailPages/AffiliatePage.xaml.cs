@@ -40,7 +40,7 @@ namespace GarteTia.Views.DetailPages
         protected override bool OnBackButtonPressed()
         {
             _affiliatePageViewModel.CmdNavigateToHome.Execute(false);
-            return (true);
+            return true;
         }
     }
 }

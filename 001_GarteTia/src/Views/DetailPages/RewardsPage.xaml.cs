@@ -1,4 +1,5 @@
 using System;
+using GarteTia.ConstantHelper;
 using GarteTia.ViewModel;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
@@ -25,7 +26,7 @@ namespace GarteTia.Views.DetailPages
         {
             if ((sender as Button).BackgroundColor == Color.LightGray)
             {
-                offerBtn.BackgroundColor = Color.FromHex("#5CDB94");
+                offerBtn.BackgroundColor = Constants.AppGreenColor;
                 offerBtn.TextColor = Color.White;
                 claimBtn.TextColor = Color.DarkGray;
                 claimBtn.BackgroundColor = Color.LightGray;
@@ -37,7 +38,7 @@ namespace GarteTia.Views.DetailPages
         {
             if ((sender as Button).BackgroundColor == Color.LightGray)
             {
-                claimBtn.BackgroundColor = Color.FromHex("#5CDB94");
+                claimBtn.BackgroundColor = Constants.AppGreenColor;
                 offerBtn.TextColor = Color.DarkGray;
                 claimBtn.TextColor = Color.White;
                 _rewardsPageViewModel.IsOfferBtnEnable = false;

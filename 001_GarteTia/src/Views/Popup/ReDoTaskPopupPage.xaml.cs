@@ -12,9 +12,8 @@ namespace GarteTia.Views.Popup
         public ReDoTaskPopupPage(long Taskid)
         {
             InitializeComponent();
-            TaskDetailPageViewModel viewmodel = new TaskDetailPageViewModel(Taskid);
             // The Confirm button's ConfirmReDoCommand binding resolves against this view model.
-            BindingContext = viewmodel;
+            BindingContext = new TaskDetailPageViewModel(Taskid);
         }
         async void Button_Clicked(object sender, EventArgs e)
         {

@@ -11,12 +11,12 @@ namespace GarteTia.Views.Popup
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class RejectedRewardsInfoPopup : PopupPage
     {
-        public RejectedRewardsInfoPopup(string value)
+        public RejectedRewardsInfoPopup(string cancelReason)
         {
             InitializeComponent();
-            rejectedReward.Text = value;
-            taskRejected.HeightRequest = (App.ScreenHeight * 30) / 100;
-            taskRejected.WidthRequest = (App.ScreenWidth * 70) / 100;
+            rejectedReward.Text = cancelReason;
+            taskRejected.HeightRequest = App.ScreenHeight * 30 / 100;
+            taskRejected.WidthRequest = App.ScreenWidth * 70 / 100;
         }
 
         private async void ImageButton_Clicked_1(object sender, EventArgs e)

@@ -8,10 +8,10 @@ namespace GarteTia.Views.Popup
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class RejectedTaskInfoPopup : PopupPage
     {
-        public RejectedTaskInfoPopup(string value)
+        public RejectedTaskInfoPopup(string rejectReason)
         {
             InitializeComponent();
-            taskDetail.Text = value;
+            taskDetail.Text = rejectReason;
             rejectedPopup.HeightRequest = App.ScreenHeight * 30 / 100;
             rejectedPopup.WidthRequest = App.ScreenWidth * 70 / 100;
         }

@@ -11,8 +11,8 @@ namespace GarteTia.Views.Popup
         public SubmitTaskPopup(long taskid)
         {
             InitializeComponent();
-            submitTask.HeightRequest = (App.ScreenHeight * 30) / 100;
-            submitTask.WidthRequest = (App.ScreenWidth * 70) / 100;
+            submitTask.HeightRequest = App.ScreenHeight * 30 / 100;
+            submitTask.WidthRequest = App.ScreenWidth * 70 / 100;
         }
         
         private async void Button_Clicked_1(object sender, System.EventArgs e)

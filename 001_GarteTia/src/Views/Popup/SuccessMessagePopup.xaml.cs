@@ -8,15 +8,15 @@ namespace GarteTia.Views.Popup
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class SuccessMessagePopup : Rg.Plugins.Popup.Pages.PopupPage
     {
-        public SuccessMessagePopup(int value)
+        public SuccessMessagePopup(int messageKind)
         {
             InitializeComponent();
-            if (value == 1)
+            if (messageKind == 1)
             {
                 first.Text = "Task added to ";
                 second.Text = "'MyTasks'";
             }
-            else if (value == 2)
+            else if (messageKind == 2)
             {
                 first.Text = "Your task is submited successfully";
             }

@@ -397,8 +397,7 @@ namespace GarteTia.ViewModel
                             Preferences.Set("FirstName", e.Data.GivenName);
                             Preferences.Set("email", e.Data.Email);
                             Preferences.Set("SocialLoginType", "Google");
-                            var getbase64 = await GetImageAsBase64Url(e.Data.Picture.AbsoluteUri);
-                            SocailLoginImage = getbase64;
+                            SocailLoginImage = await GetImageAsBase64Url(e.Data.Picture.AbsoluteUri);
                             Preferences.Set("picture", SocailLoginImage);
                             SocialLoginLastName = "";
                             SocialLoginPhoneNo = "";
@@ -465,8 +464,7 @@ namespace GarteTia.ViewModel
                             }
                             Preferences.Set("LastName", facebookProfile.LastName);
                             SocialLoginPhoneNo = "";
-                            var getbase64 = await GetImageAsBase64Url(facebookProfile.Picture.ToString());
-                            SocailLoginImage = getbase64;
+                            SocailLoginImage = await GetImageAsBase64Url(facebookProfile.Picture.ToString());
                             Preferences.Set("picture", SocailLoginImage);
                             Preferences.Set("SocialLoginType", "Facebook");
                             SocialLogin();
@@ -497,14 +495,13 @@ namespace GarteTia.ViewModel
 
         private LoginRequestModel CreateLoginRequest()
         {
-            var request = new LoginRequestModel()
+            return new LoginRequestModel()
             {
                 UsernameOrEmailAddress = EmailAddress,
                 Password = Password,
                 RememberMe = true
 
             };
-            return request;
         }
 
         public SocialLoginRequestModel CreateSocialLoginRequest()
@@ -514,7 +511,7 @@ namespace GarteTia.ViewModel
                 Preferences.Set("email", SocialEmail);
             }
 
-            var request = new SocialLoginRequestModel()
+            return new SocialLoginRequestModel()
             {
                 FirstName = Preferences.Get("FirstName", ""),
                 LastName = Preferences.Get("LastName", ""),
@@ -524,7 +521,6 @@ namespace GarteTia.ViewModel
                 UserImage = Preferences.Get("picture", ""),
                 DeviceTokens = App.DeviceToken
             };
-            return request;
         }
 
         private async void Login()
@@ -569,9 +565,9 @@ namespace GarteTia.ViewModel
                 }
                 return;
             }
-            catch (Exception e1)
+            catch (Exception ex)
             {
-                Console.WriteLine(e1.Message);
+                Console.WriteLine(ex.Message);
             }
             finally
             {
@@ -629,9 +625,9 @@ namespace GarteTia.ViewModel
                     UserDialogs.Instance.Toast(Constants.SomethingWentWrongMsg);
                 }
             }
-            catch (Exception e2)
+            catch (Exception ex)
             {
-                Console.WriteLine(e2.Message);
+                Console.WriteLine(ex.Message);
             }
             finally
             {

@@ -98,7 +98,6 @@ namespace GarteTia.ViewModel
         #region Methods
         private void SendOtp()
         {
-            var phoneNo = PhoneNo;
             Services.ListenToSmsService.ListenToSmsRetriever();
             IsOtpViewVisible = true;
         }

@@ -237,7 +237,7 @@ namespace GarteTia.ViewModel
                     // The whole body is read in one call sized from Content-Length, or to its end
                     // when the length is not given. ReadBytes returns fewer bytes if the stream
                     // ends early.
-                    int len = (int)(response.ContentLength);
+                    int len = (int)response.ContentLength;
                     buf = len < 0 ? ConvertToByteArray(stream) : br.ReadBytes(len);
                     br.Close();
                 }
@@ -250,7 +250,7 @@ namespace GarteTia.ViewModel
                 buf = null;
             }
 
-            return (buf);
+            return buf;
         }
 
         /// <summary>
@@ -261,7 +261,7 @@ namespace GarteTia.ViewModel
             try
             {
                 UserDialogs.Instance.ShowLoading("");
-                string url = Constants.GetProfileUrl + $"?id={Id.ToString()}";
+                string url = Constants.GetProfileUrl + $"?id={Id}";
                 ApiResponse resp = await Api_Service.CallApi(HttpMethod.Get, url, null, true);
                 if (resp == null)
                 {
@@ -485,8 +485,7 @@ namespace GarteTia.ViewModel
                 // The photo is downsampled to fit 100×100 and re-encoded as PNG. This keeps the
                 // Base64 stored in PhotoPath small enough to go in the update request.
                 var image = await taskParameter.DownSample(100, 100).AsPNGStreamAsync();
-                var imageStream = image;
-                byte[] buf = ConvertToByteArray(imageStream);
+                byte[] buf = ConvertToByteArray(image);
                 // PhotoPath holds Base64 image data from this point on. CreateUpdateRequest sends
                 // it as is because it does not start with "http:".
                 PhotoPath = Convert.ToBase64String(buf);

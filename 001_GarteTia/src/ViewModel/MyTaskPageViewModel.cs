@@ -187,12 +187,12 @@ namespace GarteTia.ViewModel
 
         #region Methods
         /// <summary>
-        /// Loads the page after PageNo of the tasks with status value (0 = all; filter is its name,
+        /// Loads the page after PageNo of the tasks with status statusValue (0 = all; filter is its name,
         /// which the backend does not take); the callers set PageNo 0, so the list starts over.
         /// </summary>
-        public void LoadTaskData(string filter, int value)
+        public void LoadTaskData(string filter, int statusValue)
         {
-            _statusValue = value;
+            _statusValue = statusValue;
             Reload();
         }
 

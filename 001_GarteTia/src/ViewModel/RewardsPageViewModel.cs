@@ -44,7 +44,7 @@ namespace GarteTia.ViewModel
         /// rewards. Refresh reloads the same list, and redeeming is allowed only while this is
         /// true.
         /// </summary>
-        private bool _checkReward;
+        private bool _isOfferListShown;
         public bool IsBusy
         {
             get
@@ -182,16 +182,16 @@ namespace GarteTia.ViewModel
             }
         }
 
-        public bool CheckReward
+        public bool IsOfferListShown
         {
             get
             {
-                return _checkReward;
+                return _isOfferListShown;
             }
             set
             {
-                _checkReward = value;
-                OnPropertyChanged(nameof(CheckReward));
+                _isOfferListShown = value;
+                OnPropertyChanged(nameof(IsOfferListShown));
             }
         }
 
@@ -229,7 +229,7 @@ namespace GarteTia.ViewModel
                 return new Command(() =>
                 {
                     IsListRefreshing = false;
-                    GetRewardData(CheckReward);
+                    GetRewardData(IsOfferListShown);
                 });
             }
         }
@@ -243,7 +243,7 @@ namespace GarteTia.ViewModel
             {
                 return new Command((paramter) =>
                 {
-                    if (CheckReward && IsBusy)
+                    if (IsOfferListShown && IsBusy)
                     {
                         ShowLoader();
                         IsBusy = false;
@@ -274,11 +274,10 @@ namespace GarteTia.ViewModel
 
         private RewardRedeemModel RewardRequest()
         {
-            RewardRedeemModel model = new RewardRedeemModel
+            return new RewardRedeemModel
             {
                 Id = RedeemRewardId
             };
-            return model;
         }
 
         /// <summary>
@@ -337,107 +336,107 @@ namespace GarteTia.ViewModel
         /// cleared before the await, so it stays empty while loading and also after a failed
         /// request.
         /// </summary>
-        public async void GetRewardData(bool _isClaimed)
+        public async void GetRewardData(bool showOffers)
         {
             try
             {
                 IsShimmerViewVisible = true;
-                CheckReward = _isClaimed;
+                IsOfferListShown = showOffers;
                 RewardList.Clear();
                 var response = await Api_Service.CallApi(HttpMethod.Get, Constants.GetReward, null, true);
                 // Cleared again, so that of two loads that overlap only the last one's rows stay.
                 RewardList.Clear();
                 if (response.Success)
                 {
-                    var reward = Api_Service.ConvertResult<RewardListResponseModel>(response);
+                    var rewardResponse = Api_Service.ConvertResult<RewardListResponseModel>(response);
                     // Stored before building the rows, because each catalogue row's enabled state
                     // is compared against this balance.
-                    MyRewardsPoints = reward.Result.Data.UserReward;
-                    if (_isClaimed)
+                    MyRewardsPoints = rewardResponse.Result.Data.UserReward;
+                    if (showOffers)
                     {
-                        foreach (var assignList in reward.Result.Data.Rewards)
+                        foreach (var reward in rewardResponse.Result.Data.Rewards)
                         {
 
                             // In the catalogue, status 1 means the reward can be redeemed, and
                             // every other status is shown as "Expired".
-                            if (assignList.Status == 1)
+                            if (reward.Status == 1)
                             {
-                                assignList.StatusName = "Redeem Now";
-                                assignList.IsInfoVisible = false;
+                                reward.StatusName = "Redeem Now";
+                                reward.IsInfoVisible = false;
                             }
                             else
                             {
-                                assignList.StatusName = "Expired";
-                                assignList.IsInfoVisible = false;
+                                reward.StatusName = "Expired";
+                                reward.IsInfoVisible = false;
                             }
 
-                            if (assignList.StatusName == "Expired")
+                            if (reward.StatusName == "Expired")
                             {
-                                assignList.IsInfoVisible = false;
-                                assignList.IsRewardEnable = false;
-                                assignList.StatusColor = Constants.Red;
+                                reward.IsInfoVisible = false;
+                                reward.IsRewardEnable = false;
+                                reward.StatusColor = Constants.Red;
                             }
-                            else if (MyRewardsPoints >= Convert.ToInt32(assignList.Point))
+                            else if (MyRewardsPoints >= reward.Point)
                             {
-                                assignList.IsRewardEnable = true;
-                                assignList.IsInfoVisible = false;
-                                assignList.StatusColor = Constants.AppBlueColor;
+                                reward.IsRewardEnable = true;
+                                reward.IsInfoVisible = false;
+                                reward.StatusColor = Constants.AppBlueColor;
                             }
                             else
                             {
-                                assignList.IsRewardEnable = false;
-                                assignList.IsInfoVisible = false;
-                                assignList.StatusColor = Constants.Gray;
+                                reward.IsRewardEnable = false;
+                                reward.IsInfoVisible = false;
+                                reward.StatusColor = Constants.Gray;
                             }
 
-                            RewardList.Add(assignList);
+                            RewardList.Add(reward);
                             IsEmpltyTextVisible = false;
                         }
                     }
                     else
                     {
                         IsShimmerViewVisible = true;
-                        foreach (var assignList in reward.Result.Data.ClaimStatus)
+                        foreach (var claim in rewardResponse.Result.Data.ClaimStatus)
                         {
                             // The cancel reason lives on the claim record, not on the reward, so
                             // it is copied onto the Reward that is displayed. That is where
                             // RewardRejectedInfoCommand reads it.
-                            assignList.Reward.CancelReason = assignList.RewardCancelReason;
+                            claim.Reward.CancelReason = claim.RewardCancelReason;
                             // Claim status codes: 1 Active, 2 Expired, 3 Pending, 4 Completed, 5
                             // Cancelled. Only Cancelled shows the info button and uses the red
                             // colour. Any other code leaves the reward's fields as the server sent
                             // them, and the row is still added.
-                            if (assignList.Status == 1)
+                            if (claim.Status == 1)
                             {
-                                assignList.Reward.StatusName = "Active";
-                                assignList.Reward.StatusColor = Constants.AppGreenColor;
-                                assignList.Reward.IsInfoVisible = false;
+                                claim.Reward.StatusName = "Active";
+                                claim.Reward.StatusColor = Constants.AppGreenColor;
+                                claim.Reward.IsInfoVisible = false;
                             }
-                            else if (assignList.Status == 2)
+                            else if (claim.Status == 2)
                             {
-                                assignList.Reward.StatusName = "Expired";
-                                assignList.Reward.StatusColor = Constants.AppGreenColor;
-                                assignList.Reward.IsInfoVisible = false;
+                                claim.Reward.StatusName = "Expired";
+                                claim.Reward.StatusColor = Constants.AppGreenColor;
+                                claim.Reward.IsInfoVisible = false;
                             }
-                            else if (assignList.Status == 3)
+                            else if (claim.Status == 3)
                             {
-                                assignList.Reward.StatusName = "Pending";
-                                assignList.Reward.StatusColor = Constants.AppGreenColor;
-                                assignList.Reward.IsInfoVisible = false;
+                                claim.Reward.StatusName = "Pending";
+                                claim.Reward.StatusColor = Constants.AppGreenColor;
+                                claim.Reward.IsInfoVisible = false;
                             }
-                            else if (assignList.Status == 4)
+                            else if (claim.Status == 4)
                             {
-                                assignList.Reward.StatusName = "Completed";
-                                assignList.Reward.StatusColor = Constants.AppGreenColor;
-                                assignList.Reward.IsInfoVisible = false;
+                                claim.Reward.StatusName = "Completed";
+                                claim.Reward.StatusColor = Constants.AppGreenColor;
+                                claim.Reward.IsInfoVisible = false;
                             }
-                            else if (assignList.Status == 5)
+                            else if (claim.Status == 5)
                             {
-                                assignList.Reward.StatusName = "Cancelled";
-                                assignList.Reward.StatusColor = Constants.AppRedColor;
-                                assignList.Reward.IsInfoVisible = true;
+                                claim.Reward.StatusName = "Cancelled";
+                                claim.Reward.StatusColor = Constants.AppRedColor;
+                                claim.Reward.IsInfoVisible = true;
                             }
-                            RewardList.Add(assignList.Reward);
+                            RewardList.Add(claim.Reward);
                             IsEmpltyTextVisible = false;
                         }
                     }

@@ -488,19 +488,19 @@ namespace GarteTia.ViewModel
 
                     if (response.Success)
                     {
-                        var assignTask = Api_Service.ConvertResult<AssignedTaskResponseModel>(response.Result);
-                        if (assignTask == null)
+                        var completeTask = Api_Service.ConvertResult<AssignedTaskResponseModel>(response.Result);
+                        if (completeTask == null)
                         {
                             return;
                         }
-                        if (assignTask.Success)
+                        if (completeTask.Success)
                         {
                             await UserDialogs.Instance.AlertAsync("", "Task Completed Please upload documents", "Ok");
                             await App.Current.MainPage.Navigation.PushAsync(new WorkDonePage(Task_Id));
                         }
                         else
                         {
-                            UserDialogs.Instance.Toast(assignTask.Message);
+                            UserDialogs.Instance.Toast(completeTask.Message);
                         }
                     }
                 }
@@ -553,9 +553,8 @@ namespace GarteTia.ViewModel
                         // string. A non-numeric value throws into the catch block.
                         if (Convert.ToInt32(taskDetail.Data.Duration) >= 60)
                         {
-                            TimeSpan ts = TimeSpan.FromMinutes(Convert.ToInt32(taskDetail.Data.Duration));
-                            string t = $"{(int)ts.TotalHours:00}:{ts.Minutes:00}";
-                            TaskTimeRequired = t;
+                            TimeSpan duration = TimeSpan.FromMinutes(Convert.ToInt32(taskDetail.Data.Duration));
+                            TaskTimeRequired = $"{(int)duration.TotalHours:00}:{duration.Minutes:00}";
                         }
                         else
                         {

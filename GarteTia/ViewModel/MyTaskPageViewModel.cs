@@ -187,7 +187,7 @@ namespace GarteTia.ViewModel
 
         #region Methods
         /// <summary>
-        /// Loads the page after PageNo of the tasks with status statusValue (0 = all; filter is its name,
+        /// Loads the page after PageNo of the tasks whose status is statusValue (0 = all; filter is its name,
         /// which the backend does not take); the callers set PageNo 0, so the list starts over.
         /// </summary>
         public void LoadTaskData(string filter, int statusValue)
